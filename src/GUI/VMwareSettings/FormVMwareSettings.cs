@@ -1,0 +1,48 @@
+using System;
+using System.Windows.Forms;
+
+using ZENRATEC.Agent.Database;
+using ZENRATEC.RemoteAPI.XmlRpcClient;
+using ZENRATEC.AgentManager.GUI.VCenterCredential;
+
+namespace ZENRATEC.AgentManager.GUI.VMwareSettings
+{
+    public partial class FormVMwareSettings : Form
+    {
+        AgentManager _agentManager;
+
+        /// <summary>
+        /// Shows the saved settings. The password label keeps its designer placeholder and is never
+        /// filled.
+        /// </summary>
+        public FormVMwareSettings()
+        {
+            InitializeComponent();
+            AgentDatabase databaseSettings = AgentDatabase.GetInstance();
+            lblVcServer.Text = databaseSettings.VMwareSettings.VcServer;
+            lblVcUsername.Text = databaseSettings.VMwareSettings.VcUsername;
+            lblSnapVmMemoryEnabled.Text = databaseSettings.VMwareSettings.SnapVmMemoryEnabled.ToString();
+            lblSnapVmQuiesceEnabled.Text = databaseSettings.VMwareSettings.SnapVmQuiesceEnabled.ToString();
+        }
+
+        private void btnEdit_Click(object sender, EventArgs e)
+        {
+            
+            FormVCenterCredential formVCCred = new FormVCenterCredential(_agentManager,FormVCenterCredential.Mode.MODIFY);
+            formVCCred.ShowDialog();
+            // This refreshes whether the edit was saved or cancelled. After a cancel the labels
+            // simply show the same values again.
+            UpdataVMwareSettings();
+        }
+
+        public void UpdataVMwareSettings()
+        {
+            AgentDatabase databaseSettings = AgentDatabase.GetInstance();
+            lblVcServer.Text = databaseSettings.VMwareSettings.VcServer;
+            lblVcUsername.Text = databaseSettings.VMwareSettings.VcUsername;
+            lblSnapVmMemoryEnabled.Text = databaseSettings.VMwareSettings.SnapVmMemoryEnabled.ToString();
+            lblSnapVmQuiesceEnabled.Text = databaseSettings.VMwareSettings.SnapVmQuiesceEnabled.ToString();
+        }
+
+    }
+}
