@@ -414,6 +414,258 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
         {
         }
 
+        /// <summary>
+        /// Connects to the NAS and checks it on _bgWorker, asks to enable a disabled iSCSI service
+        /// when VSS is chosen, asks whether a NAS already added is to be changed, then adds or
+        /// modifies it on _bgWorkerAddorModifyNas. A failure keeps the dialog open with its message.
+        /// </summary>
+        private void btnOk_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                _retryTimes = 3;
+                NasData nas = new NasData();
+                System.Net.IPAddress address;
+                bool isIPv6 = System.Net.IPAddress.TryParse(IP, out address) && address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6;
+                if (isIPv6)
+                    nas.MasterNasPort.IPv6 = IP;
+                else
+                    nas.MasterNasPort.IPv4 = IP;
+                nas.MasterNasPort.RegisterNasIP = IP;
+                nas.MasterNasPort.Port = Port;
+                nas.MasterNasPort.ConnectionType = HTTPsEnable ? NasPortConnectionType.SSL : NasPortConnectionType.HTTP;
+                nas.Username = Username;
+                nas.Password = Password;
+                nas.ForVss = CompVss;
+                nas.ForSnapAgentWindows = CompSaWindows;
+                nas.ForSnapAgentVMware = CompSaVMware;
+
+                _bgWorker = new BackgroundWorker();
+                ResultObject result = RunWithWaiting(_bgWorker, "Connecting to NAS...", delegate { return ConnectNas(nas, isIPv6); });
+                if (result.ErrorMessage == null && result.CheckResult == "disabled")
+                {
+                    if (MessageBox.Show(this, StringTable.bISCSIService, StringTable.qSMISMessage, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                        return;
+                    result = RunWithWaiting(new BackgroundWorker(), "Enabling iSCSI service...", delegate { return EnableIscsiService(nas); });
+                }
+                if (result.ErrorMessage != null)
+                {
+                    MessageBox.Show(this, result.ErrorMessage, StringTable.qSMISMessage, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+
+                Mode mode = Mode.MODIFY;
+                if (_mode != Mode.MODIFY && _mode != Mode.MODIFY_ERROR)
+                {
+                    result.CheckNasExist = CheckIfNasExist(nas, ref mode);
+                    if (result.CheckNasExist == "Cancel")
+                        return;
+                }
+
+                _bgWorkerAddorModifyNas = new BackgroundWorker();
+                result = RunWithWaiting(_bgWorkerAddorModifyNas, mode == Mode.ADD ? "Adding NAS..." : "Modifying NAS...", delegate { return AddOrModifyNas(nas, mode); });
+                if (result.ErrorMessage != null)
+                {
+                    MessageBox.Show(this, result.ErrorMessage, StringTable.qSMISMessage, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                if (result.ResultStatus == ResultObject.RESULT_STATE_ADD_NAS)
+                    _agentManager.UpdateAddListViewAddedNAS(nas);
+                else
+                    _agentManager.UpdateModifyListViewAddedNAS(nas);
+                _agentManager.ClearTextinfo();
+                DialogResult = DialogResult.OK;
+                Close();
+            }
+            catch (Exception ex)
+            {
+                _log.Error(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Runs work on the worker while FormWaiting shows message. The worker starts once the
+        /// waiting form is shown, and its completion closes it. Progress reports that carry a
+        /// UserStateObject change the waiting text.
+        /// </summary>
+        private ResultObject RunWithWaiting(BackgroundWorker worker, string message, Func<ResultObject> work)
+        {
+            ResultObject result = new ResultObject();
+            FormWaiting waiting = new FormWaiting(message);
+            worker.WorkerReportsProgress = true;
+            worker.DoWork += delegate(object s, DoWorkEventArgs args) { args.Result = work(); };
+            worker.ProgressChanged += delegate(object s, ProgressChangedEventArgs args)
+            {
+                UserStateObject state = (UserStateObject)args.UserState;
+                if (state.userStates == UserStateObject.STATE_REG_SA)
+                    waiting.ChangeContent("Registering Snapshot Agent...");
+            };
+            worker.RunWorkerCompleted += delegate(object s, RunWorkerCompletedEventArgs args)
+            {
+                if (args.Error != null)
+                {
+                    _log.Error(args.Error.ToString());
+                    result.ErrorMessage = args.Error.Message;
+                }
+                else
+                    result = (ResultObject)args.Result;
+                waiting.Close();
+            };
+            waiting.Shown += delegate { worker.RunWorkerAsync(); };
+            waiting.ShowDialog(this);
+            return result;
+        }
+
+        /// <summary>
+        /// The first connection: client, log-in, system and network information, model and
+        /// firmware, snapshot support, IPv6, and the iSCSI service when VSS is chosen.
+        /// </summary>
+        private ResultObject ConnectNas(NasData nas, bool isIPv6)
+        {
+            ResultObject result = new ResultObject();
+            result.ResultNasConfig = nas;
+            result.ResultStatus = ResultObject.RESULT_STATE_INIT;
+            NasDiscover discover = NasDiscover.GetInstance();
+            QRemoteApiClient client = null;
+            for (int i = 0; i < _retryTimes && client == null; i++)
+                client = discover.GetRapiClient(nas);
+            if (client == null)
+            {
+                result.ErrorMessage = StringTable.invalidIpPort;
+                return result;
+            }
+            if (client.getClientId() == -2147483639)
+            {
+                discover.RemoveRapiClient(nas);
+                result.ErrorMessage = StringTable.ForceSecureConnect;
+                return result;
+            }
+
+            result.ResultStatus = ResultObject.RESULT_STATE_CHECK_SID;
+            nas.SessionId = discover.NasAuthentication(nas, 30);
+            if (nas.SessionId == "")
+            {
+                result.ErrorMessage = StringTable.authError;
+                return result;
+            }
+            result.ResultStatus = ResultObject.RESULT_STATE_CHECK_ACCOUNT_ISADMIN;
+            if (nas.SessionId == "isNotAdmin")
+            {
+                result.ErrorMessage = StringTable.accountIsNotAdmin + Environment.NewLine + StringTable.onlyAllowAdminUser;
+                return result;
+            }
+            result.CheckResult = discover.GetNasSysInfo(nas, 30);
+            if (result.CheckResult != "OK")
+            {
+                result.ErrorMessage = result.CheckResult;
+                return result;
+            }
+            result.CheckNetworkType = discover.GetNetworkType(nas, 30);
+
+            result.ResultStatus = ResultObject.RESULT_STATE_CHECK_SMB_MODEL;
+            result.IfNASSupport = discover.CheckSupportNAS(nas.ModelName);
+            result.IfFirmwareSupport = discover.CheckFirmware(nas.ModelName, nas.Firmware, nas.InternalModelName);
+            if (!result.IfNASSupport || !result.IfFirmwareSupport)
+            {
+                result.ErrorMessage = result.IfNASSupport ? StringTable.firmwareNotSupport : StringTable.modelNotSupport;
+                return result;
+            }
+
+            result.ResultStatus = ResultObject.RESULT_STATE_CHECK_SNAPSHOT;
+            bool forSnapAgent = nas.ForSnapAgentWindows || nas.ForSnapAgentVMware;
+            discover.CheckNasSupportFeature(nas);
+            if ((nas.ForVss && !nas.IsVssHwProviderSupportted) || (forSnapAgent && !nas.IsSnapAgentSupportted))
+            {
+                result.ErrorMessage = StringTable.nasNotSupportSnapshot;
+                return result;
+            }
+            if (forSnapAgent && isIPv6)
+            {
+                result.ErrorMessage = StringTable.notSupportIPv6;
+                return result;
+            }
+
+            if (nas.ForVss)
+            {
+                result.ResultStatus = ResultObject.RESULT_STATE_GET_ISCSSI_STATUS;
+                try
+                {
+                    result.CheckResult = (bool)client.Call("iscsi.getStatus", nas.SessionId) ? "enabled" : "disabled";
+                }
+                catch (RemoteApiException ex)
+                {
+                    _log.Error(ex.ToString());
+                    result.ErrorMessage = StringTable.checkiSCSIStatusFailed;
+                }
+                catch (Exception ex)
+                {
+                    _log.Error(ex.ToString());
+                    result.ErrorMessage = StringTable.checkiSCSIStatusTimeout;
+                }
+            }
+            return result;
+        }
+
+        private ResultObject EnableIscsiService(NasData nas)
+        {
+            ResultObject result = new ResultObject();
+            result.ResultStatus = ResultObject.RESULT_STATE_GET_ISCSSI_STATUS;
+            try
+            {
+                if (!(bool)NasDiscover.GetInstance().GetRapiClient(nas).Call("iscsi.enable", nas.SessionId))
+                    result.ErrorMessage = StringTable.iSCSIServiceFailed;
+            }
+            catch (RemoteApiException ex)
+            {
+                _log.Error(ex.ToString());
+                result.ErrorMessage = StringTable.iSCSIServiceFailed;
+            }
+            catch (Exception ex)
+            {
+                _log.Error(ex.ToString());
+                result.ErrorMessage = StringTable.iSCSIServiceFailedTimeout;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Registers each chosen agent type and un-registers the types a modification drops, then
+        /// adds the NAS to, or changes it in, the database, saves it and has the agents reload.
+        /// </summary>
+        private ResultObject AddOrModifyNas(NasData nas, Mode mode)
+        {
+            ResultObject result = new ResultObject();
+            result.ResultNasConfig = nas;
+            result.ResultStatus = mode == Mode.ADD ? ResultObject.RESULT_STATE_ADD_NAS : ResultObject.RESULT_STATE_MDY_NAS;
+            UserStateObject state = new UserStateObject();
+            state.userStates = UserStateObject.STATE_REG_SA;
+            _bgWorkerAddorModifyNas.ReportProgress(0, state);
+
+            AgentDatabase database = AgentDatabase.GetInstance();
+            NasData old = database.FindNasDataBySerialNumber(nas.SerialNumber);
+            SnapAgent.SnapAgent snapAgent = SnapAgent.SnapAgent.GetInstance();
+            result.ResultSnapAgentWindows = nas.ForSnapAgentWindows ? snapAgent.RegisterNas(nas, SnapAgent.SnapAgent.SnapAgentType.Windows) : 0;
+            result.ResultSnapAgentVMware = nas.ForSnapAgentVMware ? snapAgent.RegisterNas(nas, SnapAgent.SnapAgent.SnapAgentType.VMware) : 0;
+            if (result.ResultSnapAgentWindows < 0 || result.ResultSnapAgentVMware < 0)
+            {
+                result.ErrorMessage = "Register Snapshot Agent for " + (result.ResultSnapAgentWindows < 0 ? "Windows" : "VMware") + " for NAS " + nas.HostName + " fails!";
+                return result;
+            }
+            if (old != null && old.ForSnapAgentWindows && !nas.ForSnapAgentWindows)
+                snapAgent.UnregisterNas(nas, SnapAgent.SnapAgent.SnapAgentType.Windows);
+            if (old != null && old.ForSnapAgentVMware && !nas.ForSnapAgentVMware)
+                snapAgent.UnregisterNas(nas, SnapAgent.SnapAgent.SnapAgentType.VMware);
+
+            int index = database.NasDataList.IndexOf(old);
+            if (index >= 0)
+                database.NasDataList[index] = nas;
+            else
+                database.NasDataList.Add(nas);
+            database.WriteToDatabase();
+            NasDiscover.GetInstance().triggerSnapAgentReloadDatabase(nas);
+            return result;
+        }
+
         private void txtUsername_TextChanged(object sender, EventArgs e)
         {
             txtUsername.ForeColor = Color.Black;

@@ -27,7 +27,7 @@ namespace ZENRATEC.AgentManager.GUI.VCenterCredential
         private AgentManager _agentManager;
         private BackgroundWorker _bgWorkerSetting;
         private Mode _mode;
-        private FormVMwareSettings _formVMwareSettings;
+        private FormSettings _formVMwareSettings;
 
         /// <summary>
         /// ADD leaves every field empty. MODIFY pre-fills from the saved settings except the
@@ -48,7 +48,7 @@ namespace ZENRATEC.AgentManager.GUI.VCenterCredential
                         txtUsername.Text = databaseSettings.VMwareSettings.VcUsername;
                         cbMemorySnapshot.Checked = databaseSettings.VMwareSettings.SnapVmMemoryEnabled;
                         cbQuiesceSnapshot.Checked = databaseSettings.VMwareSettings.SnapVmQuiesceEnabled;
-                        _formVMwareSettings = new FormVMwareSettings(); 
+                        _formVMwareSettings = new FormSettings(agentManager, FormSettings.Mode.MODIFY);
                         break;
                     case Mode.ADD:
                         break;

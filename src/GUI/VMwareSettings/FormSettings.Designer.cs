@@ -1,6 +1,6 @@
 namespace ZENRATEC.AgentManager.GUI.VMwareSettings
 {
-    partial class FormVMwareSettings
+    partial class FormSettings
     {
         private System.ComponentModel.IContainer components = null;
 

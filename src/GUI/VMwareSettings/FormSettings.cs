@@ -7,17 +7,22 @@ using ZENRATEC.AgentManager.GUI.VCenterCredential;
 
 namespace ZENRATEC.AgentManager.GUI.VMwareSettings
 {
-    public partial class FormVMwareSettings : Form
+    public partial class FormSettings : Form
     {
+        public enum Mode { ADD, MODIFY };
+
         AgentManager _agentManager;
+        Mode _mode;
 
         /// <summary>
         /// Shows the saved settings. The password label keeps its designer placeholder and is never
         /// filled.
         /// </summary>
-        public FormVMwareSettings()
+        public FormSettings(AgentManager agentManager, Mode mode)
         {
             InitializeComponent();
+            _agentManager = agentManager;
+            _mode = mode;
             AgentDatabase databaseSettings = AgentDatabase.GetInstance();
             lblVcServer.Text = databaseSettings.VMwareSettings.VcServer;
             lblVcUsername.Text = databaseSettings.VMwareSettings.VcUsername;
@@ -28,7 +33,7 @@ namespace ZENRATEC.AgentManager.GUI.VMwareSettings
         private void btnEdit_Click(object sender, EventArgs e)
         {
             
-            FormVCenterCredential formVCCred = new FormVCenterCredential(_agentManager,FormVCenterCredential.Mode.MODIFY);
+            FormVCenterCredential formVCCred = new FormVCenterCredential(_agentManager, _mode == Mode.ADD ? FormVCenterCredential.Mode.ADD : FormVCenterCredential.Mode.MODIFY);
             formVCCred.ShowDialog();
             // This refreshes whether the edit was saved or cancelled. After a cancel the labels
             // simply show the same values again.

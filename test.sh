@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Builds everything and runs the tests under Mono; Xvfb stands in for a display when none is set.
+set -e
+cd "$(dirname "$0")"
+dotnet build AgentManager.sln -nologo -v q
+if [ -z "$DISPLAY" ]; then
+    Xvfb :98 -screen 0 1280x1024x24 & xvfb=$!
+    trap 'kill $xvfb' EXIT
+    export DISPLAY=:98
+    sleep 1
+fi
+MONO_IOMAP=all mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe \
+    tests/AgentManager.Tests/bin/Debug/net48/AgentManager.Tests.dll -noshadow -parallel none "$@"
