@@ -406,7 +406,8 @@ namespace ZENRATEC.AgentManager
                     }
                     // An unsupported firmware only marks the model and status cells. Processing
                     // continues with the same NAS.
-                    if(!discover.CheckFirmware(registeredNas.ModelName, registeredNas.Firmware, registeredNas.InternalModelName) )
+                    bool isFirmwareSupported = discover.CheckFirmware(registeredNas.ModelName, registeredNas.Firmware, registeredNas.InternalModelName);
+                    if(!isFirmwareSupported)
                     {
                         dgvNasList.Rows[i].Cells["colModel"].Value = StringTable.modelNotSupport;
                         dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.firmwareNotSupport;
@@ -506,8 +507,9 @@ namespace ZENRATEC.AgentManager
                             NasDiscover.GetInstance().triggerSnapAgentReloadDatabase(registeredNas);
                         }
 
-                        // The status reads OK only if at least one available port has a fixed
-                        // IPv4. Otherwise it shows the not-fixed-IP warning.
+                        // An unsupported firmware keeps its status. Otherwise the status reads OK
+                        // only if at least one available port has a fixed IPv4, else it shows the
+                        // not-fixed-IP warning.
                         bool isFixedIpV4 = false;
                         foreach (NasPort port in registeredNas.AvailablePortList)
                         {
@@ -517,7 +519,9 @@ namespace ZENRATEC.AgentManager
                                 break;
                             }
                         }
-                        if (!isFixedIpV4)
+                        if (!isFirmwareSupported)
+                            dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.firmwareNotSupport;
+                        else if (!isFixedIpV4)
                             dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.notFixedIP;
                         else
                             dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.connectionOK;

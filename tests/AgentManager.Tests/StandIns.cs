@@ -28,6 +28,7 @@ namespace ZENRATEC.AgentManager.Tests
 
         public StandIns()
         {
+            log4net.Config.BasicConfigurator.Configure();
             Process.Start(new ProcessStartInfo("bash", "stubs/host/setup.sh") { WorkingDirectory = Root, UseShellExecute = false }).WaitForExit();
             QRemoteApi = Start("stubs/QRemoteAPI/QRemoteAPI.py --config \"" + Config + "\"", "listening");
             Start("stubs/nas/nas_standin.py", "ready");
@@ -165,6 +166,15 @@ namespace ZENRATEC.AgentManager.Tests
             database.NasDataList.AddRange(nasList);
             database.WriteToDatabase();
             field.SetValue(null, null);
+            return AgentDatabase.GetInstance();
+        }
+
+        /// <summary>
+        /// Drops the loaded database, so that the next read sees the file.
+        /// </summary>
+        public static AgentDatabase Reload()
+        {
+            typeof(AgentDatabase).GetField("_instance", Any).SetValue(null, null);
             return AgentDatabase.GetInstance();
         }
 
