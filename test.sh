@@ -5,9 +5,10 @@ cd "$(dirname "$0")"
 dotnet build AgentManager.sln -nologo -v q
 if [ -z "$DISPLAY" ]; then
     Xvfb :98 -screen 0 1280x1024x24 & xvfb=$!
-    trap 'kill $xvfb' EXIT
     export DISPLAY=:98
     sleep 1
 fi
+# The tests start the stand-ins; a runner that dies leaves them behind, so they are stopped here.
+trap 'pkill -f "python3 -u stubs/" || true; [ -z "$xvfb" ] || kill $xvfb || true' EXIT
 MONO_IOMAP=all mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe \
     tests/AgentManager.Tests/bin/Debug/net48/AgentManager.Tests.dll -noshadow -parallel none "$@"

@@ -21,7 +21,7 @@ namespace ZENRATEC.AgentManager.Tests
         public void ServiceLightFollowsTheQRemoteApiService()
         {
             Ui.Database();
-            using (var manager = Ui.Manager())
+            using (var manager = Ui.Manager(true))
             {
                 var label = Ui.Get<Label>(manager, "label_checkservice");
                 Assert.Equal("ZENRATEC Snapshot Agent Manager", manager.Text);

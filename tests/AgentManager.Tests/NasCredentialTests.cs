@@ -164,9 +164,11 @@ namespace ZENRATEC.AgentManager.Tests
         public void EditChangesSslAndPortAndTheRowFollows()
         {
             using (var manager = AddAlpha())
+            using (var boxes = new Ui.MessageBoxes())
             {
                 AnswerCredentials(f => f.HTTPsEnable = true);
                 Ui.Click(manager, "editToolStripMenuItem_Click");
+                Assert.Empty(boxes.Texts);
                 var row = WaitForRow(manager, StringTable.connectionOK);
                 Assert.Equal("443", row.Cells["colPort"].Value);
                 Assert.Equal(StringTable.sslUsing, row.Cells["colSSL"].Value);

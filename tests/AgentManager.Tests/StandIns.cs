@@ -28,7 +28,6 @@ namespace ZENRATEC.AgentManager.Tests
 
         public StandIns()
         {
-            log4net.Config.BasicConfigurator.Configure();
             Process.Start(new ProcessStartInfo("bash", "stubs/host/setup.sh") { WorkingDirectory = Root, UseShellExecute = false }).WaitForExit();
             QRemoteApi = Start("stubs/QRemoteAPI/QRemoteAPI.py --config \"" + Config + "\"", "listening");
             Start("stubs/nas/nas_standin.py", "ready");
@@ -188,13 +187,16 @@ namespace ZENRATEC.AgentManager.Tests
         }
 
         /// <summary>
-        /// Opens the main window as Program.Main does and waits for the service check.
+        /// Opens the main window as Program.Main does and waits for the service check, then stops
+        /// the check unless asked: its Process.GetProcesses every 2 s, beside the tests' own
+        /// processes, can crash Mono 6.8's process table.
         /// </summary>
-        public static AgentManager Manager()
+        public static AgentManager Manager(bool keepServiceCheck = false)
         {
             var manager = new AgentManager();
             manager.Show();
             StandIns.WaitFor(() => manager.isQRemoteAPIRunning);
+            Get<System.Windows.Forms.Timer>(manager, "timer_checkService").Enabled = keepServiceCheck;
             return manager;
         }
     }
