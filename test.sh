@@ -2,13 +2,11 @@
 # Builds everything and runs the tests under Mono; Xvfb stands in for a display when none is set.
 set -e
 cd "$(dirname "$0")"
-dotnet build AgentManager.sln -nologo -v q
 if [ -z "$DISPLAY" ]; then
-    Xvfb :98 -screen 0 1280x1024x24 & xvfb=$!
-    export DISPLAY=:98
-    sleep 1
+    exec xvfb-run -a -s "-screen 0 1280x1024x24" "$0" "$@"
 fi
+dotnet build AgentManager.sln -nologo -v q
 # The tests start the stand-ins; a runner that dies leaves them behind, so they are stopped here.
-trap 'pkill -f "python3 -u stubs/" || true; [ -z "$xvfb" ] || kill $xvfb || true' EXIT
+trap 'pkill -f "python3 -u stubs/" || true' EXIT
 MONO_IOMAP=all mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe \
     tests/AgentManager.Tests/bin/Debug/net48/AgentManager.Tests.dll -noshadow -parallel none "$@"

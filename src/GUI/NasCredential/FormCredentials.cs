@@ -463,7 +463,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
                 }
 
                 _bgWorkerAddorModifyNas = new BackgroundWorker();
-                result = RunWithWaiting(_bgWorkerAddorModifyNas, mode == Mode.ADD ? "Adding NAS..." : "Modifying NAS...", delegate { return AddOrModifyNas(nas, mode); });
+                result = RunWithWaiting(_bgWorkerAddorModifyNas, mode == Mode.ADD ? "Adding NAS..." : "Modifying NAS...", delegate { return AddOrModifyNas(nas); });
                 if (result.ErrorMessage != null)
                 {
                     MessageBox.Show(this, result.ErrorMessage, StringTable.qSMISMessage, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -630,19 +630,20 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
 
         /// <summary>
         /// Registers each chosen agent type and un-registers the types a modification drops, then
-        /// adds the NAS to, or changes it in, the database, saves it and has the agents reload.
+        /// adds the NAS to the database, or changes the entry with its serial number, saves it and
+        /// has the agents reload.
         /// </summary>
-        private ResultObject AddOrModifyNas(NasData nas, Mode mode)
+        private ResultObject AddOrModifyNas(NasData nas)
         {
             ResultObject result = new ResultObject();
             result.ResultNasConfig = nas;
-            result.ResultStatus = mode == Mode.ADD ? ResultObject.RESULT_STATE_ADD_NAS : ResultObject.RESULT_STATE_MDY_NAS;
             UserStateObject state = new UserStateObject();
             state.userStates = UserStateObject.STATE_REG_SA;
             _bgWorkerAddorModifyNas.ReportProgress(0, state);
 
             AgentDatabase database = AgentDatabase.GetInstance();
             NasData old = database.FindNasDataBySerialNumber(nas.SerialNumber);
+            result.ResultStatus = old == null ? ResultObject.RESULT_STATE_ADD_NAS : ResultObject.RESULT_STATE_MDY_NAS;
             SnapAgent.SnapAgent snapAgent = SnapAgent.SnapAgent.GetInstance();
             result.ResultSnapAgentWindows = nas.ForSnapAgentWindows ? snapAgent.RegisterNas(nas, SnapAgent.SnapAgent.SnapAgentType.Windows) : 0;
             result.ResultSnapAgentVMware = nas.ForSnapAgentVMware ? snapAgent.RegisterNas(nas, SnapAgent.SnapAgent.SnapAgentType.VMware) : 0;
