@@ -588,20 +588,9 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
             if (nas.ForVss)
             {
                 result.ResultStatus = ResultObject.RESULT_STATE_GET_ISCSSI_STATUS;
-                try
-                {
-                    result.CheckResult = (bool)client.Call("iscsi.getStatus", nas.SessionId) ? "enabled" : "disabled";
-                }
-                catch (RemoteApiException ex)
-                {
-                    _log.Error(ex.ToString());
-                    result.ErrorMessage = StringTable.checkiSCSIStatusFailed;
-                }
-                catch (Exception ex)
-                {
-                    _log.Error(ex.ToString());
-                    result.ErrorMessage = StringTable.checkiSCSIStatusTimeout;
-                }
+                bool enabled = CallIscsi(nas, "iscsi.getStatus", StringTable.checkiSCSIStatusFailed, StringTable.checkiSCSIStatusTimeout, ref result);
+                if (result.ErrorMessage == null)
+                    result.CheckResult = enabled ? "enabled" : "disabled";
             }
             return result;
         }
@@ -610,22 +599,32 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
         {
             ResultObject result = new ResultObject();
             result.ResultStatus = ResultObject.RESULT_STATE_GET_ISCSSI_STATUS;
+            if (!CallIscsi(nas, "iscsi.enable", StringTable.iSCSIServiceFailed, StringTable.iSCSIServiceFailedTimeout, ref result) && result.ErrorMessage == null)
+                result.ErrorMessage = StringTable.iSCSIServiceFailed;
+            return result;
+        }
+
+        /// <summary>
+        /// Calls an iSCSI method of the NAS. A fault that the NAS answers leaves failed in the
+        /// result; any other error, such as a NAS shut down or a request timed out, leaves timeout.
+        /// </summary>
+        private bool CallIscsi(NasData nas, string method, string failed, string timeout, ref ResultObject result)
+        {
             try
             {
-                if (!(bool)NasDiscover.GetInstance().GetRapiClient(nas).Call("iscsi.enable", nas.SessionId))
-                    result.ErrorMessage = StringTable.iSCSIServiceFailed;
+                return (bool)NasDiscover.GetInstance().GetRapiClient(nas).Call(method, nas.SessionId);
             }
             catch (RemoteApiException ex)
             {
                 _log.Error(ex.ToString());
-                result.ErrorMessage = StringTable.iSCSIServiceFailed;
+                result.ErrorMessage = failed;
             }
             catch (Exception ex)
             {
                 _log.Error(ex.ToString());
-                result.ErrorMessage = StringTable.iSCSIServiceFailedTimeout;
+                result.ErrorMessage = timeout;
             }
-            return result;
+            return false;
         }
 
         /// <summary>
