@@ -13,8 +13,11 @@ namespace ZENRATEC.AgentManager.Tests
     [Collection("Manager")]
     public class NasCredentialTests
     {
+        private readonly StandIns _standIns;
+
         public NasCredentialTests(StandIns standIns)
         {
+            _standIns = standIns;
         }
 
         /// <summary>
@@ -158,6 +161,28 @@ namespace ZENRATEC.AgentManager.Tests
                     Assert.Equal(new[] { StringTable.NASExist }, boxes.Texts);
                 }
             }
+        }
+
+        [Fact]
+        public void AnISCSIServiceThatCannotBeEnabledKeepsTheDialogOpen()
+        {
+            var broken = _standIns.Start("stubs/nas/nas_standin.py --config tests/AgentManager.Tests/data/nas-iscsi-fails.json", "ready");
+            Ui.Database();
+            using (var manager = Ui.Manager())
+            using (var form = new FormCredentials(manager, FormCredentials.Mode.ADD))
+            using (var boxes = new Ui.MessageBoxes(DialogResult.Yes))
+            {
+                form.Show(manager);
+                form.IP = "127.0.0.20";
+                form.Port = 8080;
+                form.Password = "admin";
+                form.CompVss = true;
+                Ui.Click(form, "btnOk_Click");
+                Assert.Equal(new[] { StringTable.bISCSIService, StringTable.iSCSIServiceFailed }, boxes.Texts);
+                Assert.True(form.Visible);
+                Assert.Empty(AgentDatabase.GetInstance().NasDataList);
+            }
+            broken.Kill();
         }
 
         [Fact]
