@@ -123,27 +123,13 @@ class Server(standin_tls.TlsMixIn, socketserver.ThreadingMixIn, SimpleXMLRPCServ
     daemon_threads = True
 
 
-def is_up(nas):
-    """True when some process answers on the NAS's first enabled port (another stand-in process plays it)."""
-    ports = enabled_ports(nas)
-    if not ports:
-        return False
-    try:
-        socket.create_connection((ports[0]["ipv4"], nas["httpPort"]), timeout=0.5).close()
-        return True
-    except OSError:
-        return False
-
-
-def discovery(s, cfg, played):
+def discovery(s, cfg):
     lan = ipaddress.ip_network(cfg["discovery"]["lan"], strict=False)
     while True:
         data, sender = s.recvfrom(2048)
         if data != b"ZENRATEC-NAS-DISCOVER" or ipaddress.ip_address(sender[0]) not in lan:
             continue
         for nas in cfg["nas"]:
-            if nas["name"] not in played and not is_up(nas):
-                continue
             first_mac = nas["controllers"][0]["ports"][0]["mac"]
             for p in enabled_ports(nas):
                 text = "\n".join("%s=%s" % kv for kv in (
@@ -156,20 +142,13 @@ def discovery(s, cfg, played):
 def main():
     ap = argparse.ArgumentParser()
     ap.add_argument("--config", default=os.path.join(os.path.dirname(os.path.abspath(__file__)), "nas.json"))
-    ap.add_argument("--only", help="comma-separated NAS names to play (default: all in the config)")
     args = ap.parse_args()
     with open(args.config, encoding="utf-8") as f:
         cfg = json.load(f)
-    names = [n["name"] for n in cfg["nas"]]
-    only = args.only.split(",") if args.only else names
-    unknown = set(only) - set(names)
-    if unknown:
-        sys.exit("unknown NAS: %s" % ", ".join(sorted(unknown)))
     for sig in (signal.SIGTERM, signal.SIGINT):
         signal.signal(sig, lambda *_: sys.exit(0))
     ctx = standin_tls.make_context()
-    played = [n for n in cfg["nas"] if n["name"] in only]
-    for nas in played:
+    for nas in cfg["nas"]:
         agents[nas["name"]] = [dict(a) for a in nas.get("snapAgents", [])]
         for p in enabled_ports(nas):
             for port, tls in ((nas["httpPort"], False), (nas["httpsPort"], True)):
@@ -180,9 +159,8 @@ def main():
                 log("%s listening %s://%s:%d/RPC2" % (nas["name"], "https" if tls else "http", p["ipv4"], port))
     d = cfg["discovery"]
     udp = socket.socket(socket.AF_INET, socket.SOCK_DGRAM)
-    udp.setsockopt(socket.SOL_SOCKET, socket.SO_REUSEADDR, 1)
     udp.bind((d["address"], d["port"]))
-    threading.Thread(target=discovery, args=(udp, cfg, set(only)), daemon=True).start()
+    threading.Thread(target=discovery, args=(udp, cfg), daemon=True).start()
     log("discovery on %s:%d lan %s" % (d["address"], d["port"], d["lan"]))
     log("ready")
     threading.Event().wait()
