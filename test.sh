@@ -8,5 +8,19 @@ fi
 dotnet build AgentManager.sln -nologo -v q
 # The tests start the stand-ins; a runner that dies leaves them behind, so they are stopped here.
 trap 'pkill -f "python3 -u stubs/" || true' EXIT
-MONO_IOMAP=all mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe \
-    tests/AgentManager.Tests/bin/Debug/net48/AgentManager.Tests.dll -noshadow -parallel none "$@"
+run() {
+    MONO_IOMAP=all mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe \
+        tests/AgentManager.Tests/bin/Debug/net48/AgentManager.Tests.dll -noshadow -parallel none "$@"
+}
+set +e
+run "$@"
+rc=$?
+# The manager's status threads write the grid from worker threads; Mono's WinForms is not safe
+# for that and can abort the runtime (README.md). Such a death, and only that, is run once more.
+if [ $rc -gt 128 ]; then
+    echo "The Mono runtime died (signal $((rc - 128))); running the tests once more."
+    pkill -f "python3 -u stubs/"
+    run "$@"
+    rc=$?
+fi
+exit $rc
