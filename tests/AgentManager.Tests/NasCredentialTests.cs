@@ -55,6 +55,20 @@ namespace ZENRATEC.AgentManager.Tests
             });
         }
 
+        /// <summary>
+        /// Shows an ADD dialog for the NAS at ip on port 8080 with VSS ticked.
+        /// </summary>
+        private static FormCredentials Credentials(AgentManager manager, string ip, string password = "admin")
+        {
+            var form = new FormCredentials(manager, FormCredentials.Mode.ADD);
+            form.Show(manager);
+            form.IP = ip;
+            form.Port = 8080;
+            form.Password = password;
+            form.CompVss = true;
+            return form;
+        }
+
         private static AgentManager AddAlpha()
         {
             Ui.Database();
@@ -93,14 +107,10 @@ namespace ZENRATEC.AgentManager.Tests
         {
             Ui.Database();
             using (var manager = Ui.Manager())
-            using (var form = new FormCredentials(manager, FormCredentials.Mode.ADD))
+            using (var form = Credentials(manager, ip, password))
             using (var boxes = new Ui.MessageBoxes())
             {
-                form.Show(manager);
-                form.IP = ip;
-                form.Port = 8080;
                 form.Username = user;
-                form.Password = password;
                 form.CompSaWindows = true;
                 Ui.Click(form, "btnOk_Click");
                 Assert.StartsWith((string)typeof(StringTable).GetField(message).GetValue(null), boxes.Texts.Single());
@@ -130,13 +140,8 @@ namespace ZENRATEC.AgentManager.Tests
         {
             Ui.Database();
             using (var manager = Ui.Manager())
-            using (var form = new FormCredentials(manager, FormCredentials.Mode.ADD))
+            using (var form = Credentials(manager, "127.0.0.4"))
             {
-                form.Show(manager);
-                form.IP = "127.0.0.4";
-                form.Port = 8080;
-                form.Password = "admin";
-                form.CompVss = true;
                 using (var boxes = new Ui.MessageBoxes(DialogResult.No))
                 {
                     Ui.Click(form, "btnOk_Click");
@@ -150,13 +155,8 @@ namespace ZENRATEC.AgentManager.Tests
                     Assert.False(form.Visible);
                 }
                 using (var boxes = new Ui.MessageBoxes(DialogResult.No))
-                using (var again = new FormCredentials(manager, FormCredentials.Mode.ADD))
+                using (var again = Credentials(manager, "127.0.0.4"))
                 {
-                    again.Show(manager);
-                    again.IP = "127.0.0.4";
-                    again.Port = 8080;
-                    again.Password = "admin";
-                    again.CompVss = true;
                     Ui.Click(again, "btnOk_Click");
                     Assert.Equal(new[] { StringTable.NASExist }, boxes.Texts);
                 }
@@ -169,14 +169,9 @@ namespace ZENRATEC.AgentManager.Tests
             var broken = _standIns.Start("stubs/nas/nas_standin.py --config tests/AgentManager.Tests/data/nas-iscsi-fails.json", "ready");
             Ui.Database();
             using (var manager = Ui.Manager())
-            using (var form = new FormCredentials(manager, FormCredentials.Mode.ADD))
+            using (var form = Credentials(manager, "127.0.0.20"))
             using (var boxes = new Ui.MessageBoxes(DialogResult.Yes))
             {
-                form.Show(manager);
-                form.IP = "127.0.0.20";
-                form.Port = 8080;
-                form.Password = "admin";
-                form.CompVss = true;
                 Ui.Click(form, "btnOk_Click");
                 Assert.Equal(new[] { StringTable.bISCSIService, StringTable.iSCSIServiceFailed }, boxes.Texts);
                 Assert.True(form.Visible);
