@@ -269,8 +269,8 @@ namespace ZENRATEC.AgentManager
             dgvNasList.Rows.Add(strInformation);
             dgvNasList.CurrentCell.Selected = false;
 
-            // Lets the status thread write grid cells directly without Invoke. The setting is
-            // static and applies to every control in the process.
+            // The status thread hands its grid changes to the UI thread. The setting is static and
+            // applies to every control in the process.
             Control.CheckForIllegalCrossThreadCalls = false;
             ParameterizedThreadStart threadStartUpdateStatus = new ParameterizedThreadStart(UpdateNasStatus);
             Thread th_UpdateStatus = new Thread(threadStartUpdateStatus);
@@ -314,12 +314,22 @@ namespace ZENRATEC.AgentManager
             th_UpdateStatus.Start(registeredNas);
         }
         /// <summary>
+        /// Runs a change of the NAS grid on the UI thread: at once there, else queued in order from
+        /// a status thread, so that no other thread touches the grid.
+        /// </summary>
+        private void changeGrid(MethodInvoker change)
+        {
+            if (InvokeRequired)
+                BeginInvoke(change);
+            else
+                change();
+        }
+        /// <summary>
         /// Refreshes one row, found by serial number, from a live query of the NAS. It runs on a
         /// worker thread when started from UpdateAddListViewAddedNAS, UpdateModifyListViewAddedNAS
         /// or UpdateNasStatusByThread, and on the UI thread when called from the register menu
-        /// handlers. Every early return sets colUpdating to NASUpdated. IsUpdating is cleared only
-        /// on the full success path, so after any failure the NAS still counts as updating for
-        /// _isDgvSort.
+        /// handlers. Every early return sets colUpdating to NASUpdated. IsUpdating is cleared on
+        /// every way out, so a NAS that fails its check no longer counts as updating for _isDgvSort.
         /// </summary>
         private void UpdateNasStatus(object o)
         {
@@ -330,17 +340,26 @@ namespace ZENRATEC.AgentManager
                 {
                     if (dgvNasList.Rows[i].Cells["colSn"].Value.ToString() != registeredNas.SerialNumber)
                         continue;
-                    dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.NASUpdating;
-                    dgvNasList.Rows[i].DefaultCellStyle.ForeColor = Color.Black;
+                    // The row is kept, not its index: rows that other threads remove shift the
+                    // indexes. Every change of the grid goes through changeGrid.
+                    DataGridViewRow row = dgvNasList.Rows[i];
+                    changeGrid(delegate
+                    {
+                        row.Cells["colStatus"].Value = StringTable.NASUpdating;
+                        row.DefaultCellStyle.ForeColor = Color.Black;
+                    });
                     NasDiscover discover = NasDiscover.GetInstance();
                     // isQRemoteAPIRunning is written only by the timer tick on the UI thread. A
                     // thread that reads it before the first tick sees false and reports a
                     // connection error.
                     if(!isQRemoteAPIRunning)
                     {
-                        dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.connectionERROR;
-                        dgvNasList.Rows[i].DefaultCellStyle.ForeColor = Color.Gray;
-                        dgvNasList.Rows[i].Cells["colUpdating"].Value = StringTable.NASUpdated;
+                        changeGrid(delegate
+                        {
+                            row.Cells["colStatus"].Value = StringTable.connectionERROR;
+                            row.DefaultCellStyle.ForeColor = Color.Gray;
+                            row.Cells["colUpdating"].Value = StringTable.NASUpdated;
+                        });
                         return;
                     }
                     // The status threads for different NAS run at the same time. This lock
@@ -350,18 +369,24 @@ namespace ZENRATEC.AgentManager
                         QRemoteApiClient client = NasDiscover.GetInstance().GetRapiClient(registeredNas);
                         if(client == null)
                         {
-                            dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.connectionERROR;
-                            dgvNasList.Rows[i].DefaultCellStyle.ForeColor = Color.Gray;
-                            dgvNasList.Rows[i].Cells["colUpdating"].Value = StringTable.NASUpdated;
+                            changeGrid(delegate
+                            {
+                                row.Cells["colStatus"].Value = StringTable.connectionERROR;
+                                row.DefaultCellStyle.ForeColor = Color.Gray;
+                                row.Cells["colUpdating"].Value = StringTable.NASUpdated;
+                            });
                             return;
                         }
                         // A client reporting this id is shown as a connection-type error instead
                         // of a general connection error.
                         if(client.getClientId() == -2147483639)
                         {
-                            dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.connectionTypeError;
-                            dgvNasList.Rows[i].DefaultCellStyle.ForeColor = Color.Gray;
-                            dgvNasList.Rows[i].Cells["colUpdating"].Value = StringTable.NASUpdated;
+                            changeGrid(delegate
+                            {
+                                row.Cells["colStatus"].Value = StringTable.connectionTypeError;
+                                row.DefaultCellStyle.ForeColor = Color.Gray;
+                                row.Cells["colUpdating"].Value = StringTable.NASUpdated;
+                            });
                             return;
                         }
                     }
@@ -370,50 +395,63 @@ namespace ZENRATEC.AgentManager
                     // An empty session id and "isNotAdmin" are both treated as a failed login.
                     if (registeredNas.SessionId == "" || registeredNas.SessionId == "isNotAdmin")
                     {
-                        dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.authError;
-                        dgvNasList.Rows[i].DefaultCellStyle.ForeColor = Color.Gray;
-                        dgvNasList.Rows[i].Cells["colUpdating"].Value = StringTable.NASUpdated;
+                        changeGrid(delegate
+                        {
+                            row.Cells["colStatus"].Value = StringTable.authError;
+                            row.DefaultCellStyle.ForeColor = Color.Gray;
+                            row.Cells["colUpdating"].Value = StringTable.NASUpdated;
+                        });
                         return;
                     }
                     var strInformation = discover.GetNasSysInfo(registeredNas, 30);
                     // GetNasSysInfo can change registeredNas.SerialNumber. The database entry is
                     // re-keyed from the old serial to the new one, and the hidden cell is updated
                     // so later lookups by colSn still find this row.
-                    if (dgvNasList.Rows[i].Cells["colSn"].Value.ToString() != registeredNas.SerialNumber)
+                    if (row.Cells["colSn"].Value.ToString() != registeredNas.SerialNumber)
                     {
-                        AgentDatabase.GetInstance().UpdateAgentNasSerialNumber(dgvNasList.Rows[i].Cells["colSn"].Value.ToString(), registeredNas.SerialNumber);
-                        dgvNasList.Rows[i].Cells["colSn"].Value = registeredNas.SerialNumber;
+                        AgentDatabase.GetInstance().UpdateAgentNasSerialNumber(row.Cells["colSn"].Value.ToString(), registeredNas.SerialNumber);
+                        changeGrid(delegate
+                        {
+                            row.Cells["colSn"].Value = registeredNas.SerialNumber;
+                        });
                     }
                     //GetNetworkType may decide nasPort protocol type
                     discover.GetNetworkType(registeredNas, 30);
-                    // Update DataGridView default port
-                    dgvNasList.Rows[i].Cells["colPort"].Value = Convert.ToString(registeredNas.MasterNasPort.Port);
-                    // The test is against HTTP, so any connection type other than HTTP is shown as
-                    // using SSL.
-                    dgvNasList.Rows[i].Cells["colSSL"].Value = registeredNas.MasterNasPort.ConnectionType == NasPortConnectionType.HTTP ? StringTable.sslNotUsing : StringTable.sslUsing;
-                    dgvNasList.Rows[i].Cells["colUsername"].Value = Convert.ToString(registeredNas.Username);
+                    changeGrid(delegate
+                    {
+                        // Update DataGridView default port
+                        row.Cells["colPort"].Value = Convert.ToString(registeredNas.MasterNasPort.Port);
+                        // The test is against HTTP, so any connection type other than HTTP is shown as
+                        // using SSL.
+                        row.Cells["colSSL"].Value = registeredNas.MasterNasPort.ConnectionType == NasPortConnectionType.HTTP ? StringTable.sslNotUsing : StringTable.sslUsing;
+                        row.Cells["colUsername"].Value = Convert.ToString(registeredNas.Username);
+                    });
                     // Port, SSL and username cells are already refreshed before this failure exit.
                     // When discover.ERROR_auth is non-empty, it is shown instead of the generic
-                    // error.
+                    // error; it is read here, before another thread can change it.
                     if (strInformation != "OK")
                     {
-                        if (discover.ERROR_auth != "")
-                            dgvNasList.Rows[i].Cells["colStatus"].Value = discover.ERROR_auth;
-                        else
-                            dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.connectionERROR;
-                        dgvNasList.Rows[i].Cells["colUpdating"].Value = StringTable.NASUpdated;
+                        string status = discover.ERROR_auth != "" ? discover.ERROR_auth : StringTable.connectionERROR;
+                        changeGrid(delegate
+                        {
+                            row.Cells["colStatus"].Value = status;
+                            row.Cells["colUpdating"].Value = StringTable.NASUpdated;
+                        });
                         return;
                     }
                     // An unsupported firmware only marks the model and status cells. Processing
                     // continues with the same NAS.
                     bool isFirmwareSupported = discover.CheckFirmware(registeredNas.ModelName, registeredNas.Firmware, registeredNas.InternalModelName);
-                    if(!isFirmwareSupported)
+                    changeGrid(delegate
                     {
-                        dgvNasList.Rows[i].Cells["colModel"].Value = StringTable.modelNotSupport;
-                        dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.firmwareNotSupport;
-                    }
-                    dgvNasList.Rows[i].Cells["colFirmware"].Value = registeredNas.Firmware;
-                    dgvNasList.Rows[i].Cells["colNasName"].Value = registeredNas.NasId;
+                        if(!isFirmwareSupported)
+                        {
+                            row.Cells["colModel"].Value = StringTable.modelNotSupport;
+                            row.Cells["colStatus"].Value = StringTable.firmwareNotSupport;
+                        }
+                        row.Cells["colFirmware"].Value = registeredNas.Firmware;
+                        row.Cells["colNasName"].Value = registeredNas.NasId;
+                    });
                     discover.CheckNasSupportFeature(registeredNas);
                     if (registeredNas.IsSnapAgentSupportted)
                     {
@@ -447,18 +485,30 @@ namespace ZENRATEC.AgentManager
                         }
                     }
                     // A NAS with no usable component is dropped from the database and the grid.
-                    // The change is saved and the agents are told to reload.
+                    // The change is saved and the agents are told to reload, under the lock that
+                    // the other status threads take to save.
                     if(strInfomation == "")
                     {
-                        AgentDatabase.GetInstance().RemoveNasDataBySerialNumber(registeredNas.SerialNumber);
-                        dgvNasList.Rows.RemoveAt(i);
-                        AgentDatabase.GetInstance().WriteToDatabase();
-                        NasDiscover.GetInstance().triggerSnapAgentReloadDatabase(registeredNas);
+                        lock (_locker)
+                        {
+                            AgentDatabase.GetInstance().RemoveNasDataBySerialNumber(registeredNas.SerialNumber);
+                            changeGrid(delegate
+                            {
+                                // A refresh or a removal may have taken the row out already.
+                                if (row.DataGridView != null)
+                                    dgvNasList.Rows.Remove(row);
+                            });
+                            AgentDatabase.GetInstance().WriteToDatabase();
+                            NasDiscover.GetInstance().triggerSnapAgentReloadDatabase(registeredNas);
+                        }
                     }
                     else
                     {
-                        dgvNasList.Rows[i].Cells["colComponents"].Tag = components;
-                        dgvNasList.Rows[i].Cells["colComponents"].Value = strInfomation;
+                        changeGrid(delegate
+                        {
+                            row.Cells["colComponents"].Tag = components;
+                            row.Cells["colComponents"].Value = strInfomation;
+                        });
                         List<string> ipList = new List<string>();
                         if (registeredNas.MasterNasPort.RegisterNasIP != null)
                             ipList.Add(registeredNas.MasterNasPort.RegisterNasIP);
@@ -494,8 +544,11 @@ namespace ZENRATEC.AgentManager
                         {
                             strIP = strIP + Environment.NewLine + ipList[j];
                         }
-                        dgvNasList.Rows[i].Cells["colIp"].Tag = ipList;
-                        dgvNasList.Rows[i].Cells["colIp"].Value = strIP;
+                        changeGrid(delegate
+                        {
+                            row.Cells["colIp"].Tag = ipList;
+                            row.Cells["colIp"].Value = strIP;
+                        });
                         // Saving, clearing IsUpdating and triggering the agent reload happen
                         // together under the lock. This keeps concurrent status threads from
                         // writing the database at the same time.
@@ -519,13 +572,16 @@ namespace ZENRATEC.AgentManager
                                 break;
                             }
                         }
-                        if (!isFirmwareSupported)
-                            dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.firmwareNotSupport;
-                        else if (!isFixedIpV4)
-                            dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.notFixedIP;
-                        else
-                            dgvNasList.Rows[i].Cells["colStatus"].Value = StringTable.connectionOK;
-                        dgvNasList.Rows[i].Cells["colUpdating"].Value = StringTable.NASUpdated;
+                        changeGrid(delegate
+                        {
+                            if (!isFirmwareSupported)
+                                row.Cells["colStatus"].Value = StringTable.firmwareNotSupport;
+                            else if (!isFixedIpV4)
+                                row.Cells["colStatus"].Value = StringTable.notFixedIP;
+                            else
+                                row.Cells["colStatus"].Value = StringTable.connectionOK;
+                            row.Cells["colUpdating"].Value = StringTable.NASUpdated;
+                        });
                         // The remote API client is discarded after a successful update, so the
                         // next update builds a new one.
                         NasDiscover.GetInstance().RemoveRapiClient(registeredNas);
@@ -536,6 +592,10 @@ namespace ZENRATEC.AgentManager
             catch (Exception ex)
             {
                 _log.Error(ex.ToString());
+            }
+            finally
+            {
+                registeredNas.IsUpdating = false;
             }
         }
 
@@ -577,7 +637,8 @@ namespace ZENRATEC.AgentManager
         /// Right-click only. The header row (index -1) is ignored. Clicking selects the row under
         /// the cursor, and no menu appears while that row is updating. Re-register is enabled while
         /// at least one of the two agent types is missing. The VMware entry also needs VMware
-        /// settings; without them its text is replaced and it stays disabled.
+        /// settings; without them its text is replaced and it stays disabled, with them its own text
+        /// is back.
         /// </summary>
         private void dataGridView_NASAdded_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
@@ -617,7 +678,10 @@ namespace ZENRATEC.AgentManager
                             {
                                 reRegisterWindowsSnapAgentToolStripMenuItem.Enabled = !snapWindowsRegistered;
                                 if(AgentDatabase.GetInstance().isVMwareSettingsAvailable)
+                                {
+                                    reRegisterVMwareSnapAgentToolStripMenuItem.Text = "Re-register VMware SnapAgent";
                                     reRegisterVMwareSnapAgentToolStripMenuItem.Enabled = !snapVMwareRegistered;
+                                }
                                 else
                                 {
                                     reRegisterVMwareSnapAgentToolStripMenuItem.Text = "Please complete VMware Settings for Snapsht Agent for VMware";
@@ -773,7 +837,8 @@ namespace ZENRATEC.AgentManager
 
         /// <summary>
         /// Unregisters the agents on a background worker. RunWorkerCompleted then removes the NAS
-        /// from the database and the grid. The completed handler runs even when DoWork throws.
+        /// from the database and the grid. The completed handler runs even when DoWork throws; then
+        /// the NAS stays.
         /// </summary>
         private void removeToolStripMenuItem_Click( object sender, EventArgs e )
         {
@@ -794,6 +859,7 @@ namespace ZENRATEC.AgentManager
                     return;
                 }
                 DataGridViewRow selectdRow = dgvNasList.SelectedRows[0];
+                object status = selectdRow.Cells["colStatus"].Value;
                 selectdRow.Cells["colStatus"].Value = "Removing";
                 var nasSn = selectdRow.Cells["colSn"].Value.ToString();
                 NasData nasData = AgentDatabase.GetInstance().FindNasDataBySerialNumber(nasSn);
@@ -815,6 +881,13 @@ namespace ZENRATEC.AgentManager
                 };
                 bgRemove.RunWorkerCompleted += delegate(object s, RunWorkerCompletedEventArgs args)
                 {
+                        // Agents that could not be unregistered keep the NAS and its status.
+                        if (args.Error != null)
+                        {
+                            _log.Error(args.Error.ToString());
+                            selectdRow.Cells["colStatus"].Value = status;
+                            return;
+                        }
                         AgentDatabase.GetInstance().RemoveNasDataBySerialNumber(nasSn);
                         for (int i = 0; i < dgvNasList.Rows.Count; i++)
                         {
@@ -874,6 +947,7 @@ namespace ZENRATEC.AgentManager
             {
                 status = "Service not exist";
             }
+            sc.Dispose();
             Process[] allprocess = Process.GetProcesses();
             foreach (Process p in allprocess)
             {

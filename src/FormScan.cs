@@ -37,6 +37,11 @@ namespace ZENRATEC.AgentManager
         private DataGridView _dataGridView_NASAdded;
         private List<string> _scanNASListIP = new List<string>();
 
+        /// <summary>
+        /// The row that was current when Enter went down, before the grid moved on.
+        /// </summary>
+        private int _enterRowIndex = -1;
+
         #region Form Designer generated code
 
         private System.ComponentModel.IContainer components;
@@ -115,13 +120,20 @@ namespace ZENRATEC.AgentManager
         /// <summary>
         /// Runs on scanner threads, through NasInfoEventHandler. ReportProgress hands the result to
         /// ProgressChanged on the UI thread. A result that arrives after the worker has finished
-        /// fails the IsBusy check and is dropped.
+        /// fails the IsBusy check and is dropped; so is one whose worker finishes between the check
+        /// and the report, where ReportProgress throws.
         /// </summary>
         private void updateViewList(NasDiscover.SearchConfig sconfig)
         {
             if (_bgk.IsBusy)
             {
-                _bgk.ReportProgress(0, sconfig);
+                try
+                {
+                    _bgk.ReportProgress(0, sconfig);
+                }
+                catch (InvalidOperationException)
+                {
+                }
             }
         }
 
@@ -425,6 +437,7 @@ namespace ZENRATEC.AgentManager
             // The form is modal, so the check below runs only after it closes, however it was
             // closed.
             form.ShowDialog(this);
+            form.Dispose();
 
             //To avoid user press x to close
             foreach (NasData nasData in AgentDatabase.GetInstance().NasDataList)
@@ -460,10 +473,10 @@ namespace ZENRATEC.AgentManager
                         }
 
                         // DataGridView moves the current cell down one row on Enter before
-                        // KeyPress fires. The row above is therefore the one the user was on, and
-                        // it is made current again below.
-                        int selectIndex = dataGridView_SCAN_NAS.CurrentRow.Index;
-                        DataGridViewRow row = dataGridView_SCAN_NAS.Rows[selectIndex - 1];
+                        // KeyPress fires, but not from the last row. The row the user was on is the
+                        // one KeyDown kept, and it is made current again below.
+                        int selectIndex = _enterRowIndex;
+                        DataGridViewRow row = dataGridView_SCAN_NAS.Rows[selectIndex];
                         string version = row.Cells["colFirmware"].Value.ToString();
                         string mac = row.Cells["colMAC"].Value.ToString();
 
@@ -473,7 +486,7 @@ namespace ZENRATEC.AgentManager
                         }
 
                         // Puts the highlight back on the chosen row.
-                        dataGridView_SCAN_NAS.CurrentCell = dataGridView_SCAN_NAS.Rows[selectIndex - 1].Cells[0];
+                        dataGridView_SCAN_NAS.CurrentCell = dataGridView_SCAN_NAS.Rows[selectIndex].Cells[0];
 
                         string[] strs = new string[] { Convert.ToString(row.Cells[0].Value), 
                                     Convert.ToString(row.Cells[1].Value),
@@ -495,6 +508,7 @@ namespace ZENRATEC.AgentManager
                         form.HTTPsEnable = false;
 
                         form.ShowDialog(this);
+                        form.Dispose();
 
                         //To avoid user press x to close
                         foreach (NasData nasData in AgentDatabase.GetInstance().NasDataList)
@@ -521,6 +535,14 @@ namespace ZENRATEC.AgentManager
             }catch(Exception ex){
                 // Any failure on the Enter path is logged and swallowed, so the dialog stays open.
                 _log.Error(ex.ToString());
+            }
+        }
+
+        private void dataGridView_SCAN_NAS_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter && dataGridView_SCAN_NAS.CurrentRow != null)
+            {
+                _enterRowIndex = dataGridView_SCAN_NAS.CurrentRow.Index;
             }
         }
 
@@ -648,6 +670,7 @@ namespace ZENRATEC.AgentManager
             this.dataGridView_SCAN_NAS.Size = new System.Drawing.Size(456, 320);
             this.dataGridView_SCAN_NAS.TabIndex = 6;
             this.dataGridView_SCAN_NAS.CellMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridView_SCAN_NAS_CellMouseClick);
+            this.dataGridView_SCAN_NAS.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dataGridView_SCAN_NAS_KeyDown);
             this.dataGridView_SCAN_NAS.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.dataGridView_SCAN_NAS_KeyPress);
             // 
             // colNasName

@@ -17,7 +17,7 @@ namespace System.ServiceProcess
         Paused = 7
     }
 
-    public class ServiceController
+    public class ServiceController : System.ComponentModel.Component
     {
         private readonly string _name;
         private ServiceControllerStatus _status;

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -21,6 +22,9 @@ namespace ZENRATEC.AgentManager.Tests
             {
                 var grid = Ui.Get<DataGridView>(manager, "dgvNasList");
                 var refresh = Ui.Get<Button>(manager, "btnRefresh");
+                var ui = Thread.CurrentThread;
+                bool offThread = false;
+                grid.CellValueChanged += (s, e) => offThread |= Thread.CurrentThread != ui;
                 for (int pass = 0; pass < 2; pass++)
                 {
                     StandIns.WaitFor(() => grid.Rows.Count == 6 && grid.Rows.Cast<DataGridViewRow>().All(r => (string)r.Cells["colUpdating"].Value == StringTable.NASUpdated) && refresh.Enabled);
@@ -39,6 +43,7 @@ namespace ZENRATEC.AgentManager.Tests
                     Ui.Click(manager, "button_refresh_Click");
                     Assert.False(refresh.Enabled);
                 }
+                Assert.False(offThread);
             }
         }
 

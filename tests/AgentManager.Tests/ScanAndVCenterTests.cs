@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using Xunit;
 using ZENRATEC.Agent.Database;
@@ -63,6 +65,36 @@ namespace ZENRATEC.AgentManager.Tests
                 Assert.Equal(2, AgentDatabase.GetInstance().NasDataList.Count);
 
                 StandIns.WaitFor(() => !Ui.Get<Label>(scan, "labelLoading").Visible, 20000);
+            }
+        }
+
+        [Fact]
+        public void EnterOnTheOnlyRowOpensIt()
+        {
+            var registered = Ui.Nas("127.0.0.99", "Q0ELSEWHERE");
+            registered.CtrlList.Add(new NasController { PortList = { new NasPort { MAC = "00:08:9B:A1:00:02" }, new NasPort { MAC = "00:08:9B:D4:00:04" },
+                new NasPort { MAC = "00:08:9B:F0:00:05" }, new NasPort { MAC = "00:08:9B:71:00:07" }, new NasPort { MAC = "00:08:9B:C2:00:08" } } });
+            Ui.Database(registered);
+            using (var manager = Ui.Manager())
+            using (var scan = new FormScan(manager, Ui.Get<DataGridView>(manager, "dgvNasList")))
+            {
+                scan.Show(manager);
+                var grid = Ui.Get<DataGridView>(scan, "dataGridView_SCAN_NAS");
+                StandIns.WaitFor(() => grid.Rows.Count == 1 && grid.CurrentRow != null);
+                string ip = null;
+                Ui.OnOpen<FormCredentials>(f => { ip = f.IP; f.Close(); });
+                Ui.PressEnter(grid);
+                Assert.Equal("127.0.0.6", ip);
+                scan.Close();
+                // The scanners let go of the discovery port within a second of the close.
+                StandIns.WaitFor(() =>
+                {
+                    using (var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp) { ExclusiveAddressUse = true })
+                    {
+                        try { socket.Bind(new IPEndPoint(IPAddress.Loopback, 9500)); return true; }
+                        catch (SocketException) { return false; }
+                    }
+                });
             }
         }
 
@@ -131,6 +163,37 @@ namespace ZENRATEC.AgentManager.Tests
                 });
                 Ui.Click(manager, "btnVMwareSettings_Click");
                 Assert.Equal(new[] { "127.0.0.1:8443", "administrator@vsphere.local", "" }, prefilled);
+            }
+        }
+
+        [Fact]
+        public void ASettingsSaveThatFailsClosesTheWaitingForm()
+        {
+            Ui.Database();
+            using (var manager = Ui.Manager())
+            using (var form = new FormVCenterCredential(manager, FormVCenterCredential.Mode.ADD))
+            {
+                _standIns.QRemoteApi.Kill();
+                form.Show(manager);
+                Ui.Get<TextBox>(form, "txtVcenterIp").Text = "127.0.0.1:8443";
+                Ui.Get<TextBox>(form, "txtUsername").Text = "administrator@vsphere.local";
+                Ui.Get<TextBox>(form, "txtPassword").Text = "VMware1!";
+                bool leftOpen = false;
+                var guard = new Timer { Interval = 20000 };
+                guard.Tick += (s, e) =>
+                {
+                    guard.Stop();
+                    foreach (var waiting in Application.OpenForms.OfType<FormWaiting>().ToList())
+                    {
+                        leftOpen = true;
+                        waiting.Close();
+                    }
+                };
+                guard.Start();
+                Ui.Click(form, "btnOK_Click");
+                guard.Dispose();
+                _standIns.QRemoteApi = _standIns.Start("stubs/QRemoteAPI/QRemoteAPI.py --config \"" + StandIns.Config + "\"", "listening");
+                Assert.False(leftOpen);
             }
         }
     }

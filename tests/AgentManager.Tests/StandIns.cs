@@ -109,6 +109,19 @@ namespace ZENRATEC.AgentManager.Tests
         }
 
         /// <summary>
+        /// Presses Enter on a control as the message loop delivers it: key down, then its character.
+        /// </summary>
+        public static void PressEnter(Control control)
+        {
+            foreach (var message in new[] { Message.Create(control.Handle, 0x100, (IntPtr)Keys.Enter, IntPtr.Zero), Message.Create(control.Handle, 0x102, (IntPtr)13, IntPtr.Zero) })
+            {
+                var m = message;
+                if (!control.PreProcessMessage(ref m))
+                    Call(control, "WndProc", m);
+            }
+        }
+
+        /// <summary>
         /// Runs act on the first visible form of type T, from inside the modal loop that shows it.
         /// </summary>
         public static void OnOpen<T>(Action<T> act) where T : Form

@@ -115,7 +115,7 @@ namespace ZENRATEC.AgentManager.GUI.VCenterCredential
                        {
                            // On failure the dialog stays open with the entered values, so the user
                            // can correct them and retry.
-                           if (args.Cancelled)
+                           if (args.Cancelled || args.Error != null)
                            {
                                checkingForm.Close();
                                MessageBox.Show(this, "vCenter Server authentication failed, please check the IP/Name, Username, and Password.");
@@ -125,12 +125,19 @@ namespace ZENRATEC.AgentManager.GUI.VCenterCredential
                            // Setting DialogResult on a modal form closes it once this handler
                            // returns.
                            DialogResult = DialogResult.OK;
-                           // The settings are written to the local database before the service is
-                           // asked to reload, so the reload picks up the new values.
-                           AgentDatabase.GetInstance().ModifyVMwareSettings(vmwareSettings);
-                           AgentDatabase.GetInstance().WriteToDatabase();
-                           QRemoteApiClient qRemoteApiClient = new QRemoteApiClient();
-                           qRemoteApiClient.ReloadDataase();
+                           try
+                           {
+                               // The settings are written to the local database before the service is
+                               // asked to reload, so the reload picks up the new values.
+                               AgentDatabase.GetInstance().ModifyVMwareSettings(vmwareSettings);
+                               AgentDatabase.GetInstance().WriteToDatabase();
+                               QRemoteApiClient qRemoteApiClient = new QRemoteApiClient();
+                               qRemoteApiClient.ReloadDataase();
+                           }
+                           catch (Exception error)
+                           {
+                               _log.Error(error.ToString());
+                           }
                            // Closing the waiting form ends the ShowDialog call below.
                            checkingForm.Close();
                        }
@@ -141,6 +148,7 @@ namespace ZENRATEC.AgentManager.GUI.VCenterCredential
                 // This blocks until RunWorkerCompleted closes the waiting form. The modal loop
                 // keeps pumping messages, so that handler runs on the UI thread.
                 checkingForm.ShowDialog();
+                checkingForm.Dispose();
 
                 Application.DoEvents();
             }

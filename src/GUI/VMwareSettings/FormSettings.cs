@@ -35,6 +35,7 @@ namespace ZENRATEC.AgentManager.GUI.VMwareSettings
             
             FormVCenterCredential formVCCred = new FormVCenterCredential(_agentManager, _mode == Mode.ADD ? FormVCenterCredential.Mode.ADD : FormVCenterCredential.Mode.MODIFY);
             formVCCred.ShowDialog();
+            formVCCred.Dispose();
             // This refreshes whether the edit was saved or cancelled. After a cancel the labels
             // simply show the same values again.
             UpdataVMwareSettings();
