@@ -15,8 +15,8 @@ run() {
 set +e
 run "$@"
 rc=$?
-# The manager's status threads write the grid from worker threads; Mono's WinForms is not safe
-# for that and can abort the runtime (README.md). Such a death, and only that, is run once more.
+# Mono 6.8 can die by a signal under these tests (README.md). Such a death, and only that, is run
+# once more.
 if [ $rc -gt 128 ]; then
     echo "The Mono runtime died (signal $((rc - 128))); running the tests once more."
     pkill -f "python3 -u stubs/"
