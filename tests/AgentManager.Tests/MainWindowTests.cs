@@ -30,7 +30,7 @@ namespace ZENRATEC.AgentManager.Tests
                 _standIns.QRemoteApi.Kill();
                 StandIns.WaitFor(() => label.Text == StringTable.serviceNotRunning, 10000);
                 Assert.False(manager.serviceRunning);
-                _standIns.QRemoteApi = _standIns.Start("stubs/QRemoteAPI/QRemoteAPI.py --config \"" + StandIns.Config + "\"", "listening");
+                _standIns.StartQRemoteApi();
                 StandIns.WaitFor(() => label.Text == StringTable.serviceRunning, 10000);
             }
         }

@@ -192,7 +192,7 @@ namespace ZENRATEC.AgentManager.Tests
                 guard.Start();
                 Ui.Click(form, "btnOK_Click");
                 guard.Dispose();
-                _standIns.QRemoteApi = _standIns.Start("stubs/QRemoteAPI/QRemoteAPI.py --config \"" + StandIns.Config + "\"", "listening");
+                _standIns.StartQRemoteApi();
                 Assert.False(leftOpen);
             }
         }

@@ -29,9 +29,17 @@ namespace ZENRATEC.AgentManager.Tests
         public StandIns()
         {
             Process.Start(new ProcessStartInfo("bash", "stubs/host/setup.sh") { WorkingDirectory = Root, UseShellExecute = false }).WaitForExit();
-            QRemoteApi = Start("stubs/QRemoteAPI/QRemoteAPI.py --config \"" + Config + "\"", "listening");
+            StartQRemoteApi();
             Start("stubs/nas/nas_standin.py", "ready");
             Start("stubs/vcenter/vcenter_standin.py", "listening");
+        }
+
+        /// <summary>
+        /// Starts the QRemoteAPI stand-in on this assembly's config, also again after a test stopped it.
+        /// </summary>
+        public void StartQRemoteApi()
+        {
+            QRemoteApi = Start("stubs/QRemoteAPI/QRemoteAPI.py --config \"" + Config + "\"", "listening");
         }
 
         public Process Start(string arguments, string ready)
