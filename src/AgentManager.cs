@@ -379,7 +379,7 @@ namespace ZENRATEC.AgentManager
                         }
                         // A client reporting this id is shown as a connection-type error instead
                         // of a general connection error.
-                        if(client.getClientId() == -2147483639)
+                        if(client.getClientId() == NasDiscover.CONNECTION_TYPE_ERROR)
                         {
                             changeGrid(delegate
                             {

@@ -534,7 +534,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
                 result.ErrorMessage = StringTable.invalidIpPort;
                 return result;
             }
-            if (client.getClientId() == -2147483639)
+            if (client.getClientId() == NasDiscover.CONNECTION_TYPE_ERROR)
             {
                 discover.RemoveRapiClient(nas);
                 result.ErrorMessage = StringTable.ForceSecureConnect;
