@@ -245,7 +245,7 @@ namespace ZENRATEC.AgentManager
         public void ClearTextinfo()
         {
             txtPort.Text = "";
-            checkBox_SLL.Checked = false;
+            checkBox_SSL.Checked = false;
             txtIp.Text = "";
             _portAutoChange = true;
         }
@@ -473,21 +473,21 @@ namespace ZENRATEC.AgentManager
                             components.Add(StringTable.componentVSS);
                     }
                     // Update DataGridView
-                    string strInfomation = "";
+                    string strComponents = "";
                     // Joins with new lines, e.g. ["A", "B"] becomes "A\r\nB". The list itself goes
                     // into the cell Tag for the context menu and the edit dialog.
                     if (components.Count > 0)
                     {
-                        strInfomation = components[0];
+                        strComponents = components[0];
                         for (int j = 1; j < components.Count; j++)
                         {
-                            strInfomation = strInfomation + Environment.NewLine + components[j];
+                            strComponents = strComponents + Environment.NewLine + components[j];
                         }
                     }
                     // A NAS with no usable component is dropped from the database and the grid.
                     // The change is saved and the agents are told to reload, under the lock that
                     // the other status threads take to save.
-                    if(strInfomation == "")
+                    if(strComponents == "")
                     {
                         lock (_locker)
                         {
@@ -507,7 +507,7 @@ namespace ZENRATEC.AgentManager
                         changeGrid(delegate
                         {
                             row.Cells["colComponents"].Tag = components;
-                            row.Cells["colComponents"].Value = strInfomation;
+                            row.Cells["colComponents"].Value = strComponents;
                         });
                         List<string> ipList = new List<string>();
                         if (registeredNas.MasterNasPort.RegisterNasIP != null)
@@ -650,18 +650,18 @@ namespace ZENRATEC.AgentManager
                         if (e.RowIndex == -1)
                             return;
                         dgvNasList.Rows[rowIndex].Selected = true;
-                        DataGridViewRow selectdRow = dgvNasList.SelectedRows[0];
-                        if (selectdRow.Cells["colUpdating"].Value.ToString() == StringTable.NASUpdating)
+                        DataGridViewRow selectedRow = dgvNasList.SelectedRows[0];
+                        if (selectedRow.Cells["colUpdating"].Value.ToString() == StringTable.NASUpdating)
                             return;
                         unRegisterSnapAgentToolStripMenuItem.Visible = false;
-                        reRegisterSnapAgentToolStripMeauItem.Visible= false;
+                        reRegisterSnapAgentToolStripMenuItem.Visible= false;
                         prePostActionToolStripMenuItem.Visible = false;
-                        if (selectdRow.Cells["colStatus"].Value.ToString() == StringTable.connectionERROR)
+                        if (selectedRow.Cells["colStatus"].Value.ToString() == StringTable.connectionERROR)
                             openManagementToolStripMenuItem.Enabled = false;
                         else
                         {
                             openManagementToolStripMenuItem.Enabled = true;
-                            List<string> comps = selectdRow.Cells["colComponents"].Tag as List<string>;
+                            List<string> comps = selectedRow.Cells["colComponents"].Tag as List<string>;
                             bool snapVMwareRegistered = false;
                             bool snapWindowsRegistered = false;
                             if (comps != null)
@@ -673,8 +673,8 @@ namespace ZENRATEC.AgentManager
                             unRegisterSnapAgentToolStripMenuItem.Enabled = isSnapAgentInstalled && (snapVMwareRegistered || snapWindowsRegistered);
                             unRegisterVMwareSnapAgentToolStripMenuItem.Enabled = snapVMwareRegistered;
                             unRegisterWindowsSnapAgentToolStripMenuItem.Enabled = snapWindowsRegistered;
-                            reRegisterSnapAgentToolStripMeauItem.Enabled = isSnapAgentInstalled && (!snapWindowsRegistered || !snapVMwareRegistered);
-                            if(reRegisterSnapAgentToolStripMeauItem.Enabled)
+                            reRegisterSnapAgentToolStripMenuItem.Enabled = isSnapAgentInstalled && (!snapWindowsRegistered || !snapVMwareRegistered);
+                            if(reRegisterSnapAgentToolStripMenuItem.Enabled)
                             {
                                 reRegisterWindowsSnapAgentToolStripMenuItem.Enabled = !snapWindowsRegistered;
                                 if(AgentDatabase.GetInstance().isVMwareSettingsAvailable)
@@ -734,7 +734,7 @@ namespace ZENRATEC.AgentManager
                 FormCredentials frm = new FormCredentials(this, FormCredentials.Mode.ADD );
                 frm.IP = txtIp.Text;
                 frm.Port = Int32.Parse(txtPort.Text);
-                frm.HTTPsEnable = checkBox_SLL.Checked;
+                frm.HTTPsEnable = checkBox_SSL.Checked;
                 frm.ShowDialog(this);
             }
             catch (Exception ex)
@@ -858,10 +858,10 @@ namespace ZENRATEC.AgentManager
                 {
                     return;
                 }
-                DataGridViewRow selectdRow = dgvNasList.SelectedRows[0];
-                object status = selectdRow.Cells["colStatus"].Value;
-                selectdRow.Cells["colStatus"].Value = "Removing";
-                var nasSn = selectdRow.Cells["colSn"].Value.ToString();
+                DataGridViewRow selectedRow = dgvNasList.SelectedRows[0];
+                object status = selectedRow.Cells["colStatus"].Value;
+                selectedRow.Cells["colStatus"].Value = "Removing";
+                var nasSn = selectedRow.Cells["colSn"].Value.ToString();
                 NasData nasData = AgentDatabase.GetInstance().FindNasDataBySerialNumber(nasSn);
                 var bgRemove = new BackgroundWorker();
                 bgRemove.WorkerReportsProgress = true;
@@ -885,7 +885,7 @@ namespace ZENRATEC.AgentManager
                         if (args.Error != null)
                         {
                             _log.Error(args.Error.ToString());
-                            selectdRow.Cells["colStatus"].Value = status;
+                            selectedRow.Cells["colStatus"].Value = status;
                             return;
                         }
                         AgentDatabase.GetInstance().RemoveNasDataBySerialNumber(nasSn);
@@ -1003,11 +1003,11 @@ namespace ZENRATEC.AgentManager
         /// Fills the default port, 443 with SSL or 8080 without, until the user types in the port
         /// box.
         /// </summary>
-        private void checkBox_SLL_CheckedChanged( object sender, EventArgs e )
+        private void checkBox_SSL_CheckedChanged( object sender, EventArgs e )
         {
             if (_portAutoChange)
             {
-                if (checkBox_SLL.Checked)
+                if (checkBox_SSL.Checked)
                 {
                     txtPort.Text = "443";
                 }
@@ -1025,7 +1025,7 @@ namespace ZENRATEC.AgentManager
         {
             if (_portAutoChange)
             {
-                if (checkBox_SLL.Checked)
+                if (checkBox_SSL.Checked)
                 {
                     txtPort.Text = "443";
                 }
@@ -1104,8 +1104,8 @@ namespace ZENRATEC.AgentManager
         /// </summary>
         private void unRegisterWindowsSnapAgentToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            DataGridViewRow selectdRow = dgvNasList.SelectedRows[0];
-            string nasSn = selectdRow.Cells["colSn"].Value.ToString();
+            DataGridViewRow selectedRow = dgvNasList.SelectedRows[0];
+            string nasSn = selectedRow.Cells["colSn"].Value.ToString();
             NasData registeredNas = AgentDatabase.GetInstance().FindNasDataBySerialNumber(nasSn);
             int responseValue = ZENRATEC.SnapAgent.SnapAgent.GetInstance().UnregisterNas(registeredNas, ZENRATEC.SnapAgent.SnapAgent.SnapAgentType.Windows);
             if (responseValue < 0)
@@ -1121,8 +1121,8 @@ namespace ZENRATEC.AgentManager
 
         private void unRegisterVMwareSnapAgentToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            DataGridViewRow selectdRow = dgvNasList.SelectedRows[0];
-            string nasSn = selectdRow.Cells["colSn"].Value.ToString();
+            DataGridViewRow selectedRow = dgvNasList.SelectedRows[0];
+            string nasSn = selectedRow.Cells["colSn"].Value.ToString();
             NasData registeredNas = AgentDatabase.GetInstance().FindNasDataBySerialNumber(nasSn);
             int responseValue = ZENRATEC.SnapAgent.SnapAgent.GetInstance().UnregisterNas(registeredNas, ZENRATEC.SnapAgent.SnapAgent.SnapAgentType.VMware);
             if (responseValue < 0)
@@ -1142,8 +1142,8 @@ namespace ZENRATEC.AgentManager
         /// </summary>
         private void reRegisterSnapAgentToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            DataGridViewRow selectdRow = dgvNasList.SelectedRows[0];
-            string nasSn = selectdRow.Cells["colSn"].Value.ToString();
+            DataGridViewRow selectedRow = dgvNasList.SelectedRows[0];
+            string nasSn = selectedRow.Cells["colSn"].Value.ToString();
             NasData registeredNas = AgentDatabase.GetInstance().FindNasDataBySerialNumber(nasSn);
             int responseValue = ZENRATEC.SnapAgent.SnapAgent.GetInstance().RegisterNas(registeredNas, ZENRATEC.SnapAgent.SnapAgent.SnapAgentType.Windows);
             if (responseValue < 0)
@@ -1159,8 +1159,8 @@ namespace ZENRATEC.AgentManager
 
         private void reRegisterWindowsSnapAgentToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            DataGridViewRow selectdRow = dgvNasList.SelectedRows[0];
-            string nasSn = selectdRow.Cells["colSn"].Value.ToString();
+            DataGridViewRow selectedRow = dgvNasList.SelectedRows[0];
+            string nasSn = selectedRow.Cells["colSn"].Value.ToString();
             NasData registeredNas = AgentDatabase.GetInstance().FindNasDataBySerialNumber(nasSn);
             int responseValue = ZENRATEC.SnapAgent.SnapAgent.GetInstance().RegisterNas(registeredNas, ZENRATEC.SnapAgent.SnapAgent.SnapAgentType.Windows);
             if (responseValue < 0)
@@ -1176,8 +1176,8 @@ namespace ZENRATEC.AgentManager
 
         private void reRegisterVMwareSnapAgentToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            DataGridViewRow selectdRow = dgvNasList.SelectedRows[0];
-            string nasSn = selectdRow.Cells["colSn"].Value.ToString();
+            DataGridViewRow selectedRow = dgvNasList.SelectedRows[0];
+            string nasSn = selectedRow.Cells["colSn"].Value.ToString();
             NasData registeredNas = AgentDatabase.GetInstance().FindNasDataBySerialNumber(nasSn);
             int responseValue = ZENRATEC.SnapAgent.SnapAgent.GetInstance().RegisterNas(registeredNas, ZENRATEC.SnapAgent.SnapAgent.SnapAgentType.VMware);
             if (responseValue < 0)
@@ -1264,7 +1264,7 @@ namespace ZENRATEC.AgentManager
         {
             try
             {
-                DataGridViewRow selectdRow = dgvNasList.SelectedRows[0];
+                DataGridViewRow selectedRow = dgvNasList.SelectedRows[0];
                 FormAction action = new FormAction();
                 action.ShowDialog(this);
             }
@@ -1317,7 +1317,7 @@ namespace ZENRATEC.AgentManager
         private ToolStripMenuItem removeToolStripMenuItem;
         private ToolStripMenuItem editToolStripMenuItem;
         private ToolStripMenuItem openManagementToolStripMenuItem;
-        private ToolStripMenuItem reRegisterSnapAgentToolStripMeauItem;
+        private ToolStripMenuItem reRegisterSnapAgentToolStripMenuItem;
         private Label label1;
         private Button btnScan;
         private Button btnAdd;
@@ -1326,7 +1326,7 @@ namespace ZENRATEC.AgentManager
         private Label label_checkservice;
         private Button btnRefresh;
         private wmgCMS.WaterMarkTextBox txtIp;
-        private CheckBox checkBox_SLL;
+        private CheckBox checkBox_SSL;
         private LinkLabel linkLabel_service;
         private LinkLabel linkLabel1;
         private DataGridView dgvNasList;
@@ -1378,7 +1378,7 @@ namespace ZENRATEC.AgentManager
             this.unRegisterSnapAgentToolStripMenuItem = new ToolStripMenuItem();
             this.unRegisterWindowsSnapAgentToolStripMenuItem = new ToolStripMenuItem();
             this.unRegisterVMwareSnapAgentToolStripMenuItem = new ToolStripMenuItem();
-            this.reRegisterSnapAgentToolStripMeauItem = new ToolStripMenuItem();
+            this.reRegisterSnapAgentToolStripMenuItem = new ToolStripMenuItem();
             this.reRegisterWindowsSnapAgentToolStripMenuItem = new ToolStripMenuItem();
             this.reRegisterVMwareSnapAgentToolStripMenuItem = new ToolStripMenuItem();
             this.prePostActionToolStripMenuItem = new ToolStripMenuItem();
@@ -1388,7 +1388,7 @@ namespace ZENRATEC.AgentManager
             this.timer_checkService = new System.Windows.Forms.Timer(this.components);
             this.label_checkservice = new Label();
             this.btnRefresh = new Button();
-            this.checkBox_SLL = new CheckBox();
+            this.checkBox_SSL = new CheckBox();
             this.linkLabel_service = new LinkLabel();
             this.linkLabel1 = new LinkLabel();
             this.dgvNasList = new DataGridView();
@@ -1424,7 +1424,7 @@ namespace ZENRATEC.AgentManager
             this.editToolStripMenuItem,
             this.openManagementToolStripMenuItem,
             this.unRegisterSnapAgentToolStripMenuItem,
-            this.reRegisterSnapAgentToolStripMeauItem,
+            this.reRegisterSnapAgentToolStripMenuItem,
             this.prePostActionToolStripMenuItem});
             this.NASAddedMenu.Name = "NASAddedMenu";
             this.NASAddedMenu.Size = new Size(204, 136);
@@ -1473,15 +1473,15 @@ namespace ZENRATEC.AgentManager
             this.unRegisterVMwareSnapAgentToolStripMenuItem.Text = "Un-register VMware SnapAgent";
             this.unRegisterVMwareSnapAgentToolStripMenuItem.Click += new EventHandler(this.unRegisterVMwareSnapAgentToolStripMenuItem_Click);
             // 
-            // reRegisterSnapAgentToolStripMeauItem
+            // reRegisterSnapAgentToolStripMenuItem
             // 
-            this.reRegisterSnapAgentToolStripMeauItem.DropDownItems.AddRange(new ToolStripItem[] {
+            this.reRegisterSnapAgentToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
             this.reRegisterWindowsSnapAgentToolStripMenuItem,
             this.reRegisterVMwareSnapAgentToolStripMenuItem});
-            this.reRegisterSnapAgentToolStripMeauItem.Name = "reRegisterSnapAgentToolStripMeauItem";
-            this.reRegisterSnapAgentToolStripMeauItem.Size = new Size(203, 22);
-            this.reRegisterSnapAgentToolStripMeauItem.Text = "Re-register SnapAgent";
-            this.reRegisterSnapAgentToolStripMeauItem.Click += new EventHandler(this.reRegisterSnapAgentToolStripMenuItem_Click);
+            this.reRegisterSnapAgentToolStripMenuItem.Name = "reRegisterSnapAgentToolStripMenuItem";
+            this.reRegisterSnapAgentToolStripMenuItem.Size = new Size(203, 22);
+            this.reRegisterSnapAgentToolStripMenuItem.Text = "Re-register SnapAgent";
+            this.reRegisterSnapAgentToolStripMenuItem.Click += new EventHandler(this.reRegisterSnapAgentToolStripMenuItem_Click);
             // 
             // reRegisterWindowsSnapAgentToolStripMenuItem
             // 
@@ -1568,19 +1568,19 @@ namespace ZENRATEC.AgentManager
             this.btnRefresh.UseVisualStyleBackColor = true;
             this.btnRefresh.Click += new EventHandler(this.button_refresh_Click);
             // 
-            // checkBox_SLL
+            // checkBox_SSL
             // 
-            this.checkBox_SLL.AutoSize = true;
-            this.checkBox_SLL.Font = new Font("Calibri", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(136)));
-            this.checkBox_SLL.Location = new Point(252, 10);
-            this.checkBox_SLL.Name = "checkBox_SLL";
-            this.checkBox_SLL.Padding = new Padding(0, 3, 0, 0);
-            this.checkBox_SLL.Size = new Size(73, 19);
-            this.checkBox_SLL.TabIndex = 3;
-            this.checkBox_SLL.Text = "Using SSL";
-            this.checkBox_SLL.TextImageRelation = TextImageRelation.ImageAboveText;
-            this.checkBox_SLL.UseVisualStyleBackColor = true;
-            this.checkBox_SLL.CheckedChanged += new EventHandler(this.checkBox_SLL_CheckedChanged);
+            this.checkBox_SSL.AutoSize = true;
+            this.checkBox_SSL.Font = new Font("Calibri", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(136)));
+            this.checkBox_SSL.Location = new Point(252, 10);
+            this.checkBox_SSL.Name = "checkBox_SSL";
+            this.checkBox_SSL.Padding = new Padding(0, 3, 0, 0);
+            this.checkBox_SSL.Size = new Size(73, 19);
+            this.checkBox_SSL.TabIndex = 3;
+            this.checkBox_SSL.Text = "Using SSL";
+            this.checkBox_SSL.TextImageRelation = TextImageRelation.ImageAboveText;
+            this.checkBox_SSL.UseVisualStyleBackColor = true;
+            this.checkBox_SSL.CheckedChanged += new EventHandler(this.checkBox_SSL_CheckedChanged);
             // 
             // linkLabel_service
             // 
@@ -1785,7 +1785,7 @@ namespace ZENRATEC.AgentManager
             // panel1
             // 
             this.panel1.Controls.Add(this.btnAdd);
-            this.panel1.Controls.Add(this.checkBox_SLL);
+            this.panel1.Controls.Add(this.checkBox_SSL);
             this.panel1.Controls.Add(this.txtPort);
             this.panel1.Controls.Add(this.txtIp);
             this.panel1.Location = new Point(12, 86);

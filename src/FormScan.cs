@@ -337,11 +337,11 @@ namespace ZENRATEC.AgentManager
                             return;
                         }
                         // add detected NAS into view
-                        if (!NasDiscover.GetInstance().CheckFirmware(sconfig.ModelName, sconfig.Frimware, sconfig.InternalModelName))
+                        if (!NasDiscover.GetInstance().CheckFirmware(sconfig.ModelName, sconfig.Firmware, sconfig.InternalModelName))
                         {
                             // Unsupported firmware or model is marked in the text itself by
                             // appending a space and the notice before the row is added.
-                            sconfig.Frimware = sconfig.Frimware + " " + StringTable.firmwareNotSupport1;
+                            sconfig.Firmware = sconfig.Firmware + " " + StringTable.firmwareNotSupport1;
                         }
                         if (!NasDiscover.GetInstance().CheckSupportNAS(sconfig.ModelName))
                         {
@@ -349,10 +349,10 @@ namespace ZENRATEC.AgentManager
                         }
                         // The values must follow the designer's column order: name, model, IP,
                         // firmware, hidden MAC.
-                        this.dataGridView_SCAN_NAS.Rows.Add(sconfig.Name, sconfig.ModelName, sconfig.IP, sconfig.Frimware, sconfig.MAC);
+                        this.dataGridView_SCAN_NAS.Rows.Add(sconfig.Name, sconfig.ModelName, sconfig.IP, sconfig.Firmware, sconfig.MAC);
                         // A failing check greys the row just added, the last one. Grey is the
                         // marker the click and Enter handlers use to refuse a row.
-                        if (!NasDiscover.GetInstance().CheckFirmware(sconfig.ModelName, sconfig.Frimware, sconfig.InternalModelName))
+                        if (!NasDiscover.GetInstance().CheckFirmware(sconfig.ModelName, sconfig.Firmware, sconfig.InternalModelName))
                         {
                             this.dataGridView_SCAN_NAS.Rows[this.dataGridView_SCAN_NAS.Rows.Count - 1].DefaultCellStyle.ForeColor = Color.Gray;
                         }

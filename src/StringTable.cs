@@ -42,7 +42,7 @@ namespace ZENRATEC.AgentManager
         public static string componentSnapAgentWindows = "Snapshot Agent for Windows";
         public static string componentSnapAgentVMware = "Snapshot Agent for VMware";
         public static string componentVSS = "VSS H/W Provider";
-        public static string compnentSmis = "SMIS Provider";
+        public static string componentSmis = "SMIS Provider";
 
         //Status
         public static string connectionOK = "OK";

@@ -44,7 +44,7 @@ namespace ZENRATEC.AgentManager.Tests
                 var ip = Ui.Get<TextBox>(manager, "txtIp");
                 var port = Ui.Get<TextBox>(manager, "txtPort");
                 var add = Ui.Get<Button>(manager, "btnAdd");
-                var ssl = Ui.Get<CheckBox>(manager, "checkBox_SLL");
+                var ssl = Ui.Get<CheckBox>(manager, "checkBox_SSL");
 
                 ip.Text = "127.0.0.256";
                 Assert.Equal(Color.LightPink, ip.BackColor);

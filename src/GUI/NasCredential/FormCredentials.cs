@@ -46,7 +46,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
         /// True when at least one component box is checked. checkSettingsComplete needs this before
         /// enabling OK.
         /// </summary>
-        public bool componnetSettingsAvailable
+        public bool componentSettingsAvailable
         {
             get
             {
@@ -390,7 +390,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
             public const int RESULT_STATE_DEFAULT = 0x00;
             public const int RESULT_STATE_INIT = 0x01;
             public const int RESULT_STATE_CHECK_SID = 0x02;
-            public const int RESULT_STATE_GET_ISCSSI_STATUS = 0x03;
+            public const int RESULT_STATE_GET_ISCSI_STATUS = 0x03;
             public const int RESULT_STATE_ADD_NAS = 0x04;
             public const int RESULT_STATE_MDY_NAS = 0x05;
             public const int RESULT_STATE_CHECK_SNAPSHOT = 0x06;
@@ -587,7 +587,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
 
             if (nas.ForVss)
             {
-                result.ResultStatus = ResultObject.RESULT_STATE_GET_ISCSSI_STATUS;
+                result.ResultStatus = ResultObject.RESULT_STATE_GET_ISCSI_STATUS;
                 bool enabled = CallIscsi(nas, "iscsi.getStatus", StringTable.checkiSCSIStatusFailed, StringTable.checkiSCSIStatusTimeout, ref result);
                 if (result.ErrorMessage == null)
                     result.CheckResult = enabled ? "enabled" : "disabled";
@@ -598,7 +598,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
         private ResultObject EnableIscsiService(NasData nas)
         {
             ResultObject result = new ResultObject();
-            result.ResultStatus = ResultObject.RESULT_STATE_GET_ISCSSI_STATUS;
+            result.ResultStatus = ResultObject.RESULT_STATE_GET_ISCSI_STATUS;
             if (!CallIscsi(nas, "iscsi.enable", StringTable.iSCSIServiceFailed, StringTable.iSCSIServiceFailedTimeout, ref result) && result.ErrorMessage == null)
                 result.ErrorMessage = StringTable.iSCSIServiceFailed;
             return result;
@@ -754,7 +754,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
         {
             // OK is enabled only with at least one component, a valid IP, a valid port, and a
             // non-empty user name and password. The user name starts as "admin" from the designer.
-            if ((componnetSettingsAvailable == true) && (isValidIpAddress == true) && (isValidPortNumber == true) && txtUsername.Text != "" && txtPassword.Text != "")
+            if ((componentSettingsAvailable == true) && (isValidIpAddress == true) && (isValidPortNumber == true) && txtUsername.Text != "" && txtPassword.Text != "")
                 btnOk.Enabled = true;
             else
                 btnOk.Enabled = false;

@@ -38,10 +38,10 @@ namespace ZENRATEC.AgentManager.GUI.VMwareSettings
             formVCCred.Dispose();
             // This refreshes whether the edit was saved or cancelled. After a cancel the labels
             // simply show the same values again.
-            UpdataVMwareSettings();
+            UpdateVMwareSettings();
         }
 
-        public void UpdataVMwareSettings()
+        public void UpdateVMwareSettings()
         {
             AgentDatabase databaseSettings = AgentDatabase.GetInstance();
             lblVcServer.Text = databaseSettings.VMwareSettings.VcServer;
