@@ -54,8 +54,8 @@ namespace ZENRATEC.AgentManager
         /// True when the App Paths key has an InstallPath value; a missing key or value gives null,
         /// so false.
         /// </summary>
-        public bool isSnapAgentInstalled = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Snapshot Agent.exe", "InstallPath", null) == null ? false : true;
-        public bool isVssHwProviderInstalled = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\VSSHwProvider.exe", "InstallPath", null) == null ? false : true;
+        public bool isSnapAgentInstalled = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Snapshot Agent.exe", "InstallPath", null) != null;
+        public bool isVssHwProviderInstalled = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\VSSHwProvider.exe", "InstallPath", null) != null;
         /// <summary>
         /// Holds the result of the last timer tick and stays false until the first tick.
         /// </summary>
@@ -84,15 +84,11 @@ namespace ZENRATEC.AgentManager
             }
             if (m.Msg == WM_COPYDATA)
             {
-                COPYDATASTRUCT cds = new COPYDATASTRUCT();
-                cds.GetType();
                 // lParam is valid only while this message is being handled, so the structure and
                 // string are copied out here.
-                cds = (COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam, typeof(COPYDATASTRUCT));
+                COPYDATASTRUCT cds = (COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam, typeof(COPYDATASTRUCT));
                 // Reads single-byte characters from lpData up to the first null.
                 string ip = Marshal.PtrToStringAnsi(cds.lpData);
-                string[] arrLogItem = new string[] { "", "", ip, "", "", "false", "receive", "", "",m.WParam.ToString()};
-                ListViewItem item = new ListViewItem(arrLogItem);
                 FormCredentials frm;
                 if (Application.OpenForms.OfType<FormCredentials>().Any())
                 {
@@ -605,13 +601,11 @@ namespace ZENRATEC.AgentManager
         /// </summary>
         private void UpdateNasStatusByThread()
         {
-            int i = 0;
             Thread.Sleep(1000);
             List<Thread> ths = new List<Thread>();
-            for (i = 0; i < AgentDatabase.GetInstance().NasDataList.Count; i++)
+            for (int i = 0; i < AgentDatabase.GetInstance().NasDataList.Count; i++)
             {
                 Control.CheckForIllegalCrossThreadCalls = false;
-                ParameterizedThreadStart parStart = new ParameterizedThreadStart(UpdateNasStatus);
                 Thread th_UpdateStatus = new Thread(new ParameterizedThreadStart(UpdateNasStatus));
                 th_UpdateStatus.Start(AgentDatabase.GetInstance().NasDataList[i]);
                 ths.Add(th_UpdateStatus);
@@ -780,10 +774,8 @@ namespace ZENRATEC.AgentManager
                 NasData registeredNas = AgentDatabase.GetInstance().FindNasDataByIp(nasIp);
                 NasController ctrl = registeredNas.FindControllerByIP(nasIp);
                 NasPort port = ctrl.PortList.Find(nasPort => nasPort.PortType == NasPortType.Administration);
-                string nasIP = port.IPv4;
                 string httpType = port.ConnectionType == NasPortConnectionType.HTTP ? @"Http:\\" : @"Https:\\";
-                string port1 = port.Port.ToString();
-                openNasManagementProcessInfo = httpType + nasIP + ":" + port1;
+                openNasManagementProcessInfo = httpType + port.IPv4 + ":" + port.Port;
                 Process.Start(openNasManagementProcessInfo);
             }
             catch (Exception ex)
@@ -825,7 +817,7 @@ namespace ZENRATEC.AgentManager
                     frm.CompSaWindows = setValues.Contains(StringTable.componentSnapAgentWindows);
                 }
                 frm.Port = Int32.Parse(selectedRow.Cells["colPort"].Value.ToString());
-                frm.HTTPsEnable = selectedRow.Cells["colSsl"].Value.ToString() == "Using";
+                frm.HTTPsEnable = selectedRow.Cells["colSSL"].Value.ToString() == StringTable.sslUsing;
                 frm.Username = selectedRow.Cells["colUsername"].Value.ToString();
                 frm.ShowDialog(this);
             }
@@ -1092,8 +1084,8 @@ namespace ZENRATEC.AgentManager
             }
             else
             {
-                FormSettings frm1 = new FormSettings(this, FormSettings.Mode.ADD);
-                frm1.ShowDialog(this);
+                frm = new FormSettings(this, FormSettings.Mode.ADD);
+                frm.ShowDialog(this);
             }
         }
 

@@ -227,7 +227,7 @@ namespace ZENRATEC.AgentManager
             {
                 TimeSpan ts2 = new TimeSpan(DateTime.Now.Ticks);
                 TimeSpan ts = ts2.Subtract(ts1).Duration();
-                if (NasDiscover.Enable == false)
+                if (!NasDiscover.Enable)
                 {
                     break;
                 }
@@ -332,7 +332,7 @@ namespace ZENRATEC.AgentManager
                             }
                         }
 
-                        if(bFoundSameNASRecord == true)
+                        if (bFoundSameNASRecord)
                         {
                             return;
                         }
@@ -402,7 +402,6 @@ namespace ZENRATEC.AgentManager
             }
 
             DataGridViewRow row = dataGridView_SCAN_NAS.SelectedRows[SELECT_INDEX];
-            string version = row.Cells["colFirmware"].Value.ToString();
             string mac = row.Cells["colMAC"].Value.ToString();
 
             // Grey rows cannot be opened: those with an unsupported model or firmware, or no
@@ -411,16 +410,6 @@ namespace ZENRATEC.AgentManager
             {
                 return;
             }
-
-            string[] strs = new string[] { Convert.ToString(row.Cells[0].Value), 
-                                    Convert.ToString(row.Cells[1].Value),
-                                    Convert.ToString(row.Cells[2].Value),
-                                    Convert.ToString(row.Cells[3].Value),
-                                    "8080",
-                                    "false",
-                                    "scan" };
-
-            ListViewItem item_new = new ListViewItem(strs);
 
             GUI.NasCredential.FormCredentials form = new GUI.NasCredential.FormCredentials(_agentManager, GUI.NasCredential.FormCredentials.Mode.SCAN_ADD);
 
@@ -477,7 +466,6 @@ namespace ZENRATEC.AgentManager
                         // one KeyDown kept, and it is made current again below.
                         int selectIndex = _enterRowIndex;
                         DataGridViewRow row = dataGridView_SCAN_NAS.Rows[selectIndex];
-                        string version = row.Cells["colFirmware"].Value.ToString();
                         string mac = row.Cells["colMAC"].Value.ToString();
 
                         if (row.DefaultCellStyle.ForeColor == Color.Gray)
@@ -487,16 +475,6 @@ namespace ZENRATEC.AgentManager
 
                         // Puts the highlight back on the chosen row.
                         dataGridView_SCAN_NAS.CurrentCell = dataGridView_SCAN_NAS.Rows[selectIndex].Cells[0];
-
-                        string[] strs = new string[] { Convert.ToString(row.Cells[0].Value), 
-                                    Convert.ToString(row.Cells[1].Value),
-                                    Convert.ToString(row.Cells[2].Value),
-                                    Convert.ToString(row.Cells[3].Value),
-                                    "8080",
-                                    "false",
-                                    "scan" };
-
-                        ListViewItem item_new = new ListViewItem(strs);
 
                         GUI.NasCredential.FormCredentials form = new GUI.NasCredential.FormCredentials(_agentManager, GUI.NasCredential.FormCredentials.Mode.SCAN_ADD);
 

@@ -223,7 +223,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
 
                 // 對於Client，自動檢查是否已安裝Snap Agent以及VSS HW Provider.
                 // If not, then do not allow the user to install corresonding component.
-                if (false == this._agentManager.isSnapAgentInstalled)
+                if (!this._agentManager.isSnapAgentInstalled)
                 {
                     cbSnapAgentWindows.Enabled = false;
                     cbSnapAgentVMware.Enabled = false;
@@ -695,7 +695,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
             // Assigning txtPort.Text in code does not raise KeyPress, so the flag stays false. The
             // default port follows the SSL box until the user types a port. In RECEIVE mode,
             // setting cbSSL.Checked in the constructor already lands here and writes 443.
-            if (this._flagChangedPort != true)
+            if (!this._flagChangedPort)
             {
                 if (this.cbSSL.Checked)
                     this.txtPort.Text = DEFAULT_HTTPS_PORT;
@@ -754,7 +754,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
         {
             // OK is enabled only with at least one component, a valid IP, a valid port, and a
             // non-empty user name and password. The user name starts as "admin" from the designer.
-            if ((componentSettingsAvailable == true) && (isValidIpAddress == true) && (isValidPortNumber == true) && txtUsername.Text != "" && txtPassword.Text != "")
+            if (componentSettingsAvailable && isValidIpAddress && isValidPortNumber && txtUsername.Text != "" && txtPassword.Text != "")
                 btnOk.Enabled = true;
             else
                 btnOk.Enabled = false;
