@@ -38,7 +38,7 @@ namespace ZENRATEC.AgentManager
         /// <summary>
         /// True only when no NAS is updating; an empty list gives true. Logs on every read.
         /// </summary>
-        private bool _isDgvSort
+        private bool isDgvSortable
         {
             get {
                 bool result = true;
@@ -325,7 +325,7 @@ namespace ZENRATEC.AgentManager
         /// worker thread when started from UpdateAddListViewAddedNAS, UpdateModifyListViewAddedNAS
         /// or UpdateNasStatusByThread, and on the UI thread when called from the register menu
         /// handlers. Every early return sets colUpdating to NASUpdated. IsUpdating is cleared on
-        /// every way out, so a NAS that fails its check no longer counts as updating for _isDgvSort.
+        /// every way out, so a NAS that fails its check no longer counts as updating for isDgvSortable.
         /// </summary>
         private void UpdateNasStatus(object o)
         {
@@ -906,7 +906,7 @@ namespace ZENRATEC.AgentManager
         /// contains "ServiceCShapCLI.EXE" overrides this to "Running". Only "Running" sets
         /// isQRemoteAPIRunning to true.
         /// </summary>
-        private void timer1_Tick( object sender, EventArgs e )
+        private void timer_checkService_Tick( object sender, EventArgs e )
         {
             string status = null;
             ServiceController sc = new ServiceController( "QRemoteAPI" );
@@ -1026,12 +1026,12 @@ namespace ZENRATEC.AgentManager
                     txtPort.Text = "8080";
                 }
             }
-            isValidIP(txtIp.Text);
+            validateIP(txtIp.Text);
         }
 
         private void textBox_port_TextChanged( object sender, EventArgs e )
         {
-            isValidPort(txtPort.Text);
+            validatePort(txtPort.Text);
         }
 
         private void textBox_port_KeyPress( object sender, KeyPressEventArgs e )
@@ -1190,7 +1190,7 @@ namespace ZENRATEC.AgentManager
         /// An empty box counts as invalid but is not highlighted. Every call recomputes whether Add
         /// is enabled.
         /// </summary>
-        private void isValidIP(string ip)
+        private void validateIP(string ip)
         {
             if (txtIp.Text == "")
             {
@@ -1210,10 +1210,10 @@ namespace ZENRATEC.AgentManager
                 isValidIpAddress = false;
                 toolTipIp.Active = true;
             }
-            isBtnAddEnable();
+            updateBtnAddEnabled();
         }
 
-        private void isValidPort(string portNumber)
+        private void validatePort(string portNumber)
         {
             if (txtPort.Text == "")
             {
@@ -1233,13 +1233,13 @@ namespace ZENRATEC.AgentManager
                 isValidPortNumber = false;
                 toolTipPort.Active = true;
             }
-            isBtnAddEnable();
+            updateBtnAddEnabled();
         }
 
         /// <summary>
         /// Both flags start false, so Add stays disabled until both boxes have been validated.
         /// </summary>
-        private void isBtnAddEnable()
+        private void updateBtnAddEnabled()
         {
             if (isValidIpAddress && isValidPortNumber)
             {
@@ -1276,7 +1276,7 @@ namespace ZENRATEC.AgentManager
             {
                 case MouseButtons.Left:
                     {
-                        if (_isDgvSort)
+                        if (isDgvSortable)
                         {
                             dgvNasList.Columns[0].SortMode = DataGridViewColumnSortMode.Automatic;
                             dgvNasList.Columns[1].SortMode = DataGridViewColumnSortMode.Automatic;
@@ -1535,7 +1535,7 @@ namespace ZENRATEC.AgentManager
             // 
             this.timer_checkService.Enabled = true;
             this.timer_checkService.Interval = 2000;
-            this.timer_checkService.Tick += new EventHandler(this.timer1_Tick);
+            this.timer_checkService.Tick += new EventHandler(this.timer_checkService_Tick);
             // 
             // label_checkservice
             // 

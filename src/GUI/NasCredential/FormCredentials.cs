@@ -109,7 +109,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
             get
             {
                 // This throws on empty or non-digit text. The field holds at most 8 digits, so
-                // 99999999 still fits in an int. It is only safe once isValidPort has passed.
+                // 99999999 still fits in an int. It is only safe once validatePort has passed.
                 return Int32.Parse(txtPort.Text);
             }
             set
@@ -320,7 +320,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
         private void txtPort_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Only digits and backspace (char 8) get through. Any accepted key marks the port as
-            // user-edited, and from then on toggling SSL no longer overwrites it. isValidPort
+            // user-edited, and from then on toggling SSL no longer overwrites it. validatePort
             // still checks whatever text arrives.
             e.Handled = !(Char.IsDigit(e.KeyChar) || e.KeyChar == 8);
             if (e.Handled)
@@ -681,13 +681,13 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
         private void txtPort_TextChanged(object sender, EventArgs e)
         {
             txtPort.ForeColor = Color.Black;
-            this.isValidPort(this.txtPort.Text);
+            this.validatePort(this.txtPort.Text);
         }
 
         private void txtIP_TextChanged(object sender, EventArgs e)
         {
             txtIp.ForeColor = Color.Black;
-            this.isValidIP(this.txtIp.Text);
+            this.validateIP(this.txtIp.Text);
         }
 
         private void cbSSL_CheckedChanged(object sender, EventArgs e)
@@ -767,7 +767,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
             this.txtIp.Text = this.cmbIp.Text;
         }
 
-        private void isValidIP(String ip)
+        private void validateIP(String ip)
         {
             // An empty IP shows no error tint or tooltip but still keeps OK disabled.
             if (this.txtIp.Text == "")
@@ -791,7 +791,7 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
             this.checkSettingsComplete();
         }
 
-        private void isValidPort(String portNumber)
+        private void validatePort(String portNumber)
         {
             // An empty port is treated like an empty IP: no error display, OK stays disabled.
             if (this.txtPort.Text == "")

@@ -61,7 +61,7 @@ namespace ZENRATEC.AgentManager.GUI.VCenterCredential
             this.txtPassword.TabIndex = 5;
             this.txtPassword.WaterMarkColor = System.Drawing.Color.Gray;
             this.txtPassword.WaterMarkText = "Please enter password";
-            this.txtPassword.TextChanged += new System.EventHandler(this.isVMwareSettingsAvailble);
+            this.txtPassword.TextChanged += new System.EventHandler(this.checkSettingsComplete);
             // 
             // txtUsername
             // 
@@ -71,7 +71,7 @@ namespace ZENRATEC.AgentManager.GUI.VCenterCredential
             this.txtUsername.TabIndex = 4;
             this.txtUsername.WaterMarkColor = System.Drawing.Color.Gray;
             this.txtUsername.WaterMarkText = "Please enter username";
-            this.txtUsername.TextChanged += new System.EventHandler(this.isVMwareSettingsAvailble);
+            this.txtUsername.TextChanged += new System.EventHandler(this.checkSettingsComplete);
             // 
             // txtVcenterIp
             // 
@@ -132,7 +132,7 @@ namespace ZENRATEC.AgentManager.GUI.VCenterCredential
             this.cbQuiesceSnapshot.TabIndex = 2;
             this.cbQuiesceSnapshot.Text = "Quiesce guest file system (Needs VMware Tools installed)\r\n";
             this.cbQuiesceSnapshot.UseVisualStyleBackColor = true;
-            this.cbQuiesceSnapshot.CheckedChanged += new System.EventHandler(this.isVMwareSettingsAvailble);
+            this.cbQuiesceSnapshot.CheckedChanged += new System.EventHandler(this.checkSettingsComplete);
             // 
             // cbMemorySnapshot
             // 
@@ -142,7 +142,7 @@ namespace ZENRATEC.AgentManager.GUI.VCenterCredential
             this.cbMemorySnapshot.TabIndex = 1;
             this.cbMemorySnapshot.Text = "Snapshot virtual machine's memory (Needs more time)";
             this.cbMemorySnapshot.UseVisualStyleBackColor = true;
-            this.cbMemorySnapshot.CheckStateChanged += new System.EventHandler(this.isVMwareSettingsAvailble);
+            this.cbMemorySnapshot.CheckStateChanged += new System.EventHandler(this.checkSettingsComplete);
             // 
             // label4
             // 

@@ -167,7 +167,7 @@ namespace ZENRATEC.AgentManager.GUI.VCenterCredential
         /// OK is enabled only when server, username and password are all non-empty. The checkboxes
         /// also trigger this, but they do not affect the result.
         /// </summary>
-        private void isVMwareSettingsAvailble(object sender, EventArgs e)
+        private void checkSettingsComplete(object sender, EventArgs e)
         {
             if (txtVcenterIp.Text != "" && txtUsername.Text != "" && txtPassword.Text != "")
                 btnOK.Enabled = true;
@@ -177,7 +177,7 @@ namespace ZENRATEC.AgentManager.GUI.VCenterCredential
 
         private void txtBox_vCenterIp_text_change(object sender, EventArgs e)
         {
-            isVMwareSettingsAvailble(sender,e);
+            checkSettingsComplete(sender,e);
         }
 
 
