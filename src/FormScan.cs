@@ -341,11 +341,11 @@ namespace ZENRATEC.AgentManager
                         {
                             // Unsupported firmware or model is marked in the text itself by
                             // appending a space and the notice before the row is added.
-                            sconfig.Firmware = sconfig.Firmware + " " + StringTable.firmwareNotSupport1;
+                            sconfig.Firmware = sconfig.Firmware + " " + StringTable.firmwareNotSupportNotice;
                         }
                         if (!NasDiscover.GetInstance().CheckSupportNAS(sconfig.ModelName))
                         {
-                            sconfig.ModelName = sconfig.ModelName + " " + StringTable.modelNotSupport1;
+                            sconfig.ModelName = sconfig.ModelName + " " + StringTable.modelNotSupportNotice;
                         }
                         // The values must follow the designer's column order: name, model, IP,
                         // firmware, hidden MAC.
@@ -455,7 +455,7 @@ namespace ZENRATEC.AgentManager
                 switch (key)
                 {
                     // Enter follows the same flow as a mouse click.
-                    case (char)13: //Enter
+                    case (char)Keys.Enter:
                         if (dataGridView_SCAN_NAS.SelectedRows.Count <= SELECT_INDEX)
                         {
                             return;

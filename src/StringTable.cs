@@ -50,14 +50,14 @@ namespace ZENRATEC.AgentManager
         /// <summary>
         /// Appended after a space to the model cell of an unsupported device in the scan grid.
         /// </summary>
-        public static string modelNotSupport1 = "(not support)";
+        public static string modelNotSupportNotice = "(not support)";
         public static string tryConnect = "Try to Connect";
         public static string firmwareNotSupport = "Firmware Not Supported";
         /// <summary>
         /// Appended the same way to the firmware cell; for example, firmware "X" is shown as "X
         /// (not support)", and the row is greyed.
         /// </summary>
-        public static string firmwareNotSupport1 = "(not support)";
+        public static string firmwareNotSupportNotice = "(not support)";
         public static string notFixedIP = "Not Fixed IP";
 
         public static string sslUsing = "Using";

@@ -58,7 +58,7 @@ namespace ZENRATEC.AgentManager.Tests
             Assert.True(discover.CheckFirmware("ES1640dc", "2.0.0", "ES1640dc"));
             Assert.True(discover.CheckFirmware("X", "1.0.0000", "ES1686dc"));
             Assert.False(discover.CheckFirmware("ES1640dc", "4.2.1", "ES1640dc"));
-            Assert.False(discover.CheckFirmware("TS-879U", "4.2.1 " + StringTable.firmwareNotSupport1, "TS-879U"));
+            Assert.False(discover.CheckFirmware("TS-879U", "4.2.1 " + StringTable.firmwareNotSupportNotice, "TS-879U"));
             Assert.True(discover.CheckSupportNAS("TS-470"));
             Assert.True(discover.CheckSupportNAS("ES1640dc"));
             Assert.False(discover.CheckSupportNAS("VS-2108"));

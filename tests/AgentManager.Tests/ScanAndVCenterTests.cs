@@ -37,8 +37,8 @@ namespace ZENRATEC.AgentManager.Tests
                 StandIns.WaitFor(() => grid.Rows.Count == 5 && ((string)row("NAS-Alpha").Cells["colIp"].Value).Contains(Environment.NewLine));
                 Assert.Null(row("NAS-Dhcp"));
                 Assert.Equal("127.0.0.2" + Environment.NewLine + "127.0.0.3", row("NAS-Alpha").Cells["colIp"].Value);
-                Assert.Equal("4.0.2 " + StringTable.firmwareNotSupport1, row("NAS-Old").Cells["colFirmware"].Value);
-                Assert.Equal("VS-2108 " + StringTable.modelNotSupport1, row("NAS-Cam").Cells["colModel"].Value);
+                Assert.Equal("4.0.2 " + StringTable.firmwareNotSupportNotice, row("NAS-Old").Cells["colFirmware"].Value);
+                Assert.Equal("VS-2108 " + StringTable.modelNotSupportNotice, row("NAS-Cam").Cells["colModel"].Value);
                 Assert.Equal(new[] { "NAS-Cam", "NAS-Home", "NAS-Old" }, grid.Rows.Cast<DataGridViewRow>()
                     .Where(r => r.DefaultCellStyle.ForeColor == Color.Gray).Select(r => (string)r.Cells["colNasName"].Value).OrderBy(n => n));
 

@@ -319,10 +319,10 @@ namespace ZENRATEC.AgentManager.GUI.NasCredential
         // 檢查Port欄位是否輸入正確
         private void txtPort_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Only digits and backspace (char 8) get through. Any accepted key marks the port as
+            // Only digits and backspace get through. Any accepted key marks the port as
             // user-edited, and from then on toggling SSL no longer overwrites it. validatePort
             // still checks whatever text arrives.
-            e.Handled = !(Char.IsDigit(e.KeyChar) || e.KeyChar == 8);
+            e.Handled = !(Char.IsDigit(e.KeyChar) || e.KeyChar == (char)Keys.Back);
             if (e.Handled)
                 return;
             this._flagChangedPort = true;
