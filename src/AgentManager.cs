@@ -634,7 +634,7 @@ namespace ZENRATEC.AgentManager
         /// settings; without them its text is replaced and it stays disabled, with them its own text
         /// is back.
         /// </summary>
-        private void dataGridView_NASAdded_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void dgvNasList_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             switch (e.Button)
             {
@@ -691,13 +691,13 @@ namespace ZENRATEC.AgentManager
             }
         }
 
-        private void dataGridView_NASAdded_MouseMove(object sender, MouseEventArgs e)
+        private void dgvNasList_MouseMove(object sender, MouseEventArgs e)
         {
             _cursorY = e.Y;
             _cursorX = e.X;
         }
 
-        private void button_add_Click( object sender, EventArgs e )
+        private void btnAdd_Click( object sender, EventArgs e )
         {
             try
             {
@@ -737,7 +737,7 @@ namespace ZENRATEC.AgentManager
             }
         }
 
-        private void button_Scan_Click( object sender, EventArgs e )
+        private void btnScan_Click( object sender, EventArgs e )
         {
             FormScan form = new FormScan( this, dgvNasList );
             form.ShowDialog(this);
@@ -966,7 +966,7 @@ namespace ZENRATEC.AgentManager
         /// DoEvents paints the reset cells before the rebuild blocks the UI thread for 2 s. Refresh
         /// stays disabled until every status thread has finished.
         /// </summary>
-        private void button_refresh_Click( object sender, EventArgs e )
+        private void btnRefresh_Click( object sender, EventArgs e )
         {
             try
             
@@ -1013,7 +1013,7 @@ namespace ZENRATEC.AgentManager
         /// <summary>
         /// Changing the port text also raises its TextChanged, which revalidates the port.
         /// </summary>
-        private void textBox_ip_TextChanged( object sender, EventArgs e )
+        private void txtIp_TextChanged( object sender, EventArgs e )
         {
             if (_portAutoChange)
             {
@@ -1029,12 +1029,12 @@ namespace ZENRATEC.AgentManager
             validateIP(txtIp.Text);
         }
 
-        private void textBox_port_TextChanged( object sender, EventArgs e )
+        private void txtPort_TextChanged( object sender, EventArgs e )
         {
             validatePort(txtPort.Text);
         }
 
-        private void textBox_port_KeyPress( object sender, KeyPressEventArgs e )
+        private void txtPort_KeyPress( object sender, KeyPressEventArgs e )
         {
             if (!char.IsControl(e.KeyChar)
                     && !char.IsDigit(e.KeyChar))
@@ -1517,7 +1517,7 @@ namespace ZENRATEC.AgentManager
             this.btnScan.TabIndex = 5;
             this.btnScan.Text = "Scan NAS";
             this.btnScan.UseVisualStyleBackColor = true;
-            this.btnScan.Click += new EventHandler(this.button_Scan_Click);
+            this.btnScan.Click += new EventHandler(this.btnScan_Click);
             // 
             // btnAdd
             // 
@@ -1529,7 +1529,7 @@ namespace ZENRATEC.AgentManager
             this.btnAdd.TabIndex = 4;
             this.btnAdd.Text = "Add";
             this.btnAdd.UseVisualStyleBackColor = true;
-            this.btnAdd.Click += new EventHandler(this.button_add_Click);
+            this.btnAdd.Click += new EventHandler(this.btnAdd_Click);
             // 
             // timer_checkService
             // 
@@ -1558,7 +1558,7 @@ namespace ZENRATEC.AgentManager
             this.btnRefresh.TabIndex = 6;
             this.btnRefresh.Text = "Refresh";
             this.btnRefresh.UseVisualStyleBackColor = true;
-            this.btnRefresh.Click += new EventHandler(this.button_refresh_Click);
+            this.btnRefresh.Click += new EventHandler(this.btnRefresh_Click);
             // 
             // checkBox_SSL
             // 
@@ -1655,9 +1655,9 @@ namespace ZENRATEC.AgentManager
             this.dgvNasList.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.dgvNasList.Size = new Size(771, 241);
             this.dgvNasList.TabIndex = 8;
-            this.dgvNasList.CellMouseClick += new DataGridViewCellMouseEventHandler(this.dataGridView_NASAdded_CellMouseClick);
+            this.dgvNasList.CellMouseClick += new DataGridViewCellMouseEventHandler(this.dgvNasList_CellMouseClick);
             this.dgvNasList.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(this.dgvNasList_ColumnHeaderMouseClick);
-            this.dgvNasList.MouseMove += new MouseEventHandler(this.dataGridView_NASAdded_MouseMove);
+            this.dgvNasList.MouseMove += new MouseEventHandler(this.dgvNasList_MouseMove);
             // 
             // colNasName
             // 
@@ -1796,8 +1796,8 @@ namespace ZENRATEC.AgentManager
             this.txtPort.TabIndex = 2;
             this.txtPort.WaterMarkColor = Color.Gray;
             this.txtPort.WaterMarkText = "TCP port";
-            this.txtPort.TextChanged += new EventHandler(this.textBox_port_TextChanged);
-            this.txtPort.KeyPress += new KeyPressEventHandler(this.textBox_port_KeyPress);
+            this.txtPort.TextChanged += new EventHandler(this.txtPort_TextChanged);
+            this.txtPort.KeyPress += new KeyPressEventHandler(this.txtPort_KeyPress);
             // 
             // txtIp
             // 
@@ -1810,7 +1810,7 @@ namespace ZENRATEC.AgentManager
             this.txtIp.TabIndex = 1;
             this.txtIp.WaterMarkColor = Color.Gray;
             this.txtIp.WaterMarkText = "Please enter IP address";
-            this.txtIp.TextChanged += new EventHandler(this.textBox_ip_TextChanged);
+            this.txtIp.TextChanged += new EventHandler(this.txtIp_TextChanged);
             // 
             // AgentManager
             // 

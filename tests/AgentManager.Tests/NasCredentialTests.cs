@@ -75,7 +75,7 @@ namespace ZENRATEC.AgentManager.Tests
             var manager = Ui.Manager();
             Ui.Get<TextBox>(manager, "txtIp").Text = "127.0.0.2";
             AnswerCredentials(f => f.CompSaWindows = true);
-            Ui.Click(manager, "button_add_Click");
+            Ui.Click(manager, "btnAdd_Click");
             WaitForRow(manager, StringTable.connectionOK);
             return manager;
         }

@@ -40,7 +40,7 @@ namespace ZENRATEC.AgentManager.Tests
                     Assert.Equal(StringTable.connectionTypeError, rows["Q0E5E5E5"].Cells["colStatus"].Value);
                     Assert.Equal(StringTable.authError, rows["Q0C2C2C2"].Cells["colStatus"].Value);
                     Assert.Equal(StringTable.connectionERROR, rows["Q0NOWHERE"].Cells["colStatus"].Value);
-                    Ui.Click(manager, "button_refresh_Click");
+                    Ui.Click(manager, "btnRefresh_Click");
                     Assert.False(refresh.Enabled);
                 }
                 Assert.False(offThread);
