@@ -321,6 +321,18 @@ namespace ZENRATEC.AgentManager
                 change();
         }
         /// <summary>
+        /// Shows a failed check on the row: the status, greyed, and no longer updating.
+        /// </summary>
+        private void showRowError(DataGridViewRow row, string status)
+        {
+            changeGrid(delegate
+            {
+                row.Cells["colStatus"].Value = status;
+                row.DefaultCellStyle.ForeColor = Color.Gray;
+                row.Cells["colUpdating"].Value = StringTable.NASUpdated;
+            });
+        }
+        /// <summary>
         /// Refreshes one row, found by serial number, from a live query of the NAS. It runs on a
         /// worker thread when started from UpdateAddListViewAddedNAS, UpdateModifyListViewAddedNAS
         /// or UpdateNasStatusByThread, and on the UI thread when called from the register menu
@@ -350,12 +362,7 @@ namespace ZENRATEC.AgentManager
                     // connection error.
                     if(!isQRemoteAPIRunning)
                     {
-                        changeGrid(delegate
-                        {
-                            row.Cells["colStatus"].Value = StringTable.connectionERROR;
-                            row.DefaultCellStyle.ForeColor = Color.Gray;
-                            row.Cells["colUpdating"].Value = StringTable.NASUpdated;
-                        });
+                        showRowError(row, StringTable.connectionERROR);
                         return;
                     }
                     // The status threads for different NAS run at the same time. This lock
@@ -365,24 +372,14 @@ namespace ZENRATEC.AgentManager
                         QRemoteApiClient client = NasDiscover.GetInstance().GetRapiClient(registeredNas);
                         if(client == null)
                         {
-                            changeGrid(delegate
-                            {
-                                row.Cells["colStatus"].Value = StringTable.connectionERROR;
-                                row.DefaultCellStyle.ForeColor = Color.Gray;
-                                row.Cells["colUpdating"].Value = StringTable.NASUpdated;
-                            });
+                            showRowError(row, StringTable.connectionERROR);
                             return;
                         }
                         // A client reporting this id is shown as a connection-type error instead
                         // of a general connection error.
                         if(client.getClientId() == NasDiscover.CONNECTION_TYPE_ERROR)
                         {
-                            changeGrid(delegate
-                            {
-                                row.Cells["colStatus"].Value = StringTable.connectionTypeError;
-                                row.DefaultCellStyle.ForeColor = Color.Gray;
-                                row.Cells["colUpdating"].Value = StringTable.NASUpdated;
-                            });
+                            showRowError(row, StringTable.connectionTypeError);
                             return;
                         }
                     }
@@ -391,12 +388,7 @@ namespace ZENRATEC.AgentManager
                     // An empty session id and "isNotAdmin" are both treated as a failed login.
                     if (registeredNas.SessionId == "" || registeredNas.SessionId == "isNotAdmin")
                     {
-                        changeGrid(delegate
-                        {
-                            row.Cells["colStatus"].Value = StringTable.authError;
-                            row.DefaultCellStyle.ForeColor = Color.Gray;
-                            row.Cells["colUpdating"].Value = StringTable.NASUpdated;
-                        });
+                        showRowError(row, StringTable.authError);
                         return;
                     }
                     var strInformation = discover.GetNasSysInfo(registeredNas, 30);

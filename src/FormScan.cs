@@ -464,8 +464,7 @@ namespace ZENRATEC.AgentManager
                         // DataGridView moves the current cell down one row on Enter before
                         // KeyPress fires, but not from the last row. The row the user was on is the
                         // one KeyDown kept, and it is made current again below.
-                        int selectIndex = _enterRowIndex;
-                        DataGridViewRow row = dataGridView_SCAN_NAS.Rows[selectIndex];
+                        DataGridViewRow row = dataGridView_SCAN_NAS.Rows[_enterRowIndex];
                         string mac = row.Cells["colMAC"].Value.ToString();
 
                         if (row.DefaultCellStyle.ForeColor == Color.Gray)
@@ -474,7 +473,7 @@ namespace ZENRATEC.AgentManager
                         }
 
                         // Puts the highlight back on the chosen row.
-                        dataGridView_SCAN_NAS.CurrentCell = dataGridView_SCAN_NAS.Rows[selectIndex].Cells[0];
+                        dataGridView_SCAN_NAS.CurrentCell = row.Cells[0];
 
                         GUI.NasCredential.FormCredentials form = new GUI.NasCredential.FormCredentials(_agentManager, GUI.NasCredential.FormCredentials.Mode.SCAN_ADD);
 
